@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class SplashScript : MonoBehaviour
+{
+
+    void Start()
+    {
+        Application.targetFrameRate = 60;
+        // Start keeps running after this, so the advertising calls below still execute.
+        Application.LoadLevel("UIMain");
+
+        AdManager.loadBanner();
+        AdManager.hideAdmob();
+        AdManager.ShowPHContent("game_launch");
+        AdManager.initTapJoy();
+    }
+
+    void Update()
+    {
+
+    }
+
+
+}
