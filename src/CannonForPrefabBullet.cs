@@ -1,5 +1,4 @@
 using UnityEngine;
-using EnumCollections;
 using DTO;
 
 public class CannonForPrefabBullet : MonoBehaviour {

@@ -323,7 +323,7 @@ public class EnemyContaierHandler : MonoBehaviour {
 				}
 				else
 				{
-					Boss3Script temp3= Boss.GetComponent<Boss3Script>();
+					BossUSScript temp3= Boss.GetComponent<BossUSScript>();
 					
 					if(temp3!=null)
 					{
@@ -339,7 +339,7 @@ public class EnemyContaierHandler : MonoBehaviour {
 						}
 						else
 						{
-							Boss5Script temp5= Boss.GetComponent<Boss5Script>();
+							BossPyramidScript temp5= Boss.GetComponent<BossPyramidScript>();
 
 							if(temp5!=null)
 							{
@@ -358,7 +358,7 @@ public class EnemyContaierHandler : MonoBehaviour {
 				// Shows the boss tutorial step 3 seconds later; showBossSpawnStep acts only while
 				// the tutorial is active.
 				Invoke("showBossSpawnStep", 3);
-				Boss.GetComponent<Boss10Script>().startBoss(true,Constant.CURRENT_LVL,0);
+				Boss.GetComponent<BossScript>().startBoss(true,Constant.CURRENT_LVL,0);
 				break;
 			case 2:
 				Boss.GetComponent<Boss2Script>().startBoss(true,Constant.CURRENT_LVL,0);

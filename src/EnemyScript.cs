@@ -121,7 +121,7 @@ public class EnemyScript : MonoBehaviour
 			// drops a pick-up and resets the streak to 0.
 			if (objPickManager != null && Constant.enemyDeathStreek > objPickManager.streekCount)
 			{
-                objPickManager.showPickUp(false, new Vector3(base.transform.position.x, base.transform.position.y, ((Component)base.transform).position.z));
+                objPickManager.showPickUp(false, new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z));
 				Constant.enemyDeathStreek = 0;
 			}
             this.Recycle<EnemyScript>();
@@ -348,7 +348,7 @@ public class EnemyScript : MonoBehaviour
 
 			if (objPickManager != null && Constant.enemyDeathStreek > objPickManager.streekCount)
 			{
-                objPickManager.showPickUp(false, new Vector3(base.transform.position.x, base.transform.position.y, ((Component)base.transform).position.z));
+                objPickManager.showPickUp(false, new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z));
 				Constant.enemyDeathStreek = 0;
 			}
         }

@@ -476,12 +476,14 @@ public class LevelCompleteScript : MonoBehaviour {
         // The purchase callback is subscribed only while the screen is enabled and removed in
         // OnDisable, so a hidden screen never revives the player.
         InAppHandler.ContinuePurchased += continuePurchased;
+        InAppHandler.PurchaseFailed += purchaseFailedEvent;
         Constant.IS_LEVEL_COMPLETE_SCREEN_ACTIVE = true;
     }
 
     void OnDisable()
     {
         InAppHandler.ContinuePurchased -= continuePurchased;
+        InAppHandler.PurchaseFailed -= purchaseFailedEvent;
         Constant.IS_LEVEL_COMPLETE_SCREEN_ACTIVE = false;
     }
 

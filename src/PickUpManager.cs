@@ -81,6 +81,14 @@ public class PickUpManager : MonoBehaviour {
 	        count++;
 	}
 
+    /// <summary>
+    /// The form the Invoke above calls: the next pickup, at the top middle.
+    /// </summary>
+    void showPickUp()
+    {
+        showPickUp(true, positionTopMiddle);
+    }
+
     public string spriteNameForType(Constant.PICK_UP type)
     {
         switch(type)

@@ -13,6 +13,7 @@ public class SplashScript : MonoBehaviour
         AdManager.hideAdmob();
         AdManager.ShowPHContent("game_launch");
         AdManager.initTapJoy();
+        AdManager.LoadMopubInterstitial();
     }
 
     void Update()

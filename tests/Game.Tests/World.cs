@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Every test starts from a fresh world: engine, saved progress and the game's statics.</summary>
+public abstract class GameTest
+{
+	protected readonly List<string> log = new List<string>();
+
+	protected GameTest()
+	{
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		typeof(Constant).TypeInitializer.Invoke(null, null);
+		Social.reports.Clear();
+		StoreBilling.SetPaying(false);
+		tk2dSpriteCollectionData.Default = Build.Collection(GameScene.SpriteNames);
+		Debug.listener = (message, isError) => log.Add(isError ? "ERROR: " + message : message);
+	}
+
+	/// <summary>A played level: the player has done the tutorial.</summary>
+	protected GameScene Level(int episode, int level = 1)
+	{
+		PreferenceManager.setHasTutorialPlayed();
+		Constant.CURRENT_EP = episode;
+		Constant.CURRENT_LVL = level;
+		return GameScene.Load(episode);
+	}
+
+	protected static void Run(float seconds) { Engine.Run(seconds); }
+	protected static bool RunUntil(System.Func<bool> done, float seconds = 120) { Engine.Run(seconds, done); return done(); }
+}
