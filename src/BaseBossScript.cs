@@ -41,11 +41,8 @@ public class BaseBossScript : MonoBehaviour {
 		}
 	}
 
-	/// <summary>The won result screen; winning the tutorial level marks the tutorial as played.</summary>
+	/// <summary>The won result screen.</summary>
 	public void showLevelCompleteDialoge() {
-		if (Constant.IS_CURRENTLY_PLAYING_TUTORIAL) {
-			PreferenceManager.setHasTutorialPlayed();
-		}
 		Root.isWon = true;
 		Root.showLevelFailCompleteScreen();
 	}

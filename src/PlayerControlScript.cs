@@ -214,6 +214,7 @@ public class PlayerControlScript : TouchHandler {
 
                     // Toggle tutorial playing flag
                     Constant.IS_CURRENTLY_PLAYING_TUTORIAL = false;
+                    PreferenceManager.setHasTutorialPlayed();
 
                     // Trigger jump to main menu
                     spawned.GetComponent<LevelCompleteScript>().onMainMenuPressedTutorialJump();

@@ -303,6 +303,12 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Stand-in only: the app goes to (true) or comes back from (false) the background.</summary>
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (MonoBehaviour mb in Running()) Messages.Send(mb, "OnApplicationPause", paused, true);
+		}
+
 		/// <summary>Stand-in only: runs frames for the given unscaled seconds, or until stop says so.</summary>
 		public static void Run(float seconds, Func<bool> stop = null, float dt = 1f / 60f)
 		{

@@ -13,11 +13,22 @@ public abstract class GameTest
 	{
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
-		typeof(Constant).TypeInitializer.Invoke(null, null);
+		ResetStatics();
 		Social.reports.Clear();
 		StoreBilling.SetPaying(false);
 		tk2dSpriteCollectionData.Default = Build.Collection(GameScene.SpriteNames);
 		Debug.listener = (message, isError) => log.Add(isError ? "ERROR: " + message : message);
+	}
+
+	static readonly Dictionary<System.Reflection.FieldInfo, object> initial = new Dictionary<System.Reflection.FieldInfo, object>();
+
+	/// <summary>The game's static state back to its start, as first seen.</summary>
+	protected static void ResetStatics()
+	{
+		if (initial.Count == 0)
+			foreach (System.Reflection.FieldInfo f in typeof(Constant).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+				if (!f.IsLiteral && !f.IsInitOnly) initial[f] = f.GetValue(null);
+		foreach (KeyValuePair<System.Reflection.FieldInfo, object> f in initial) f.Key.SetValue(null, f.Value);
 	}
 
 	/// <summary>A played level: the player has done the tutorial.</summary>
