@@ -19,8 +19,8 @@ public class GameScene
 	public PauseScript pause;
 	tk2dSpriteCollectionData bullets;
 	tk2dSpriteAnimation deathClips;
-	PlayerBullet playerBullet, enemyBullet;
-	HitAnimationHandler hit;
+	public PlayerBullet playerBullet, enemyBullet;
+	public HitAnimationHandler hit;
 
 	/// <summary>Loads the level scene of the episode (1 to 5) into an empty world.</summary>
 	public static GameScene Load(int episode)
