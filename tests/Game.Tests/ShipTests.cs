@@ -81,7 +81,7 @@ public class FlyAndShootTests : ShipTests
 		Open();
 		gun.triggerOff();
 		Run(1);
-		Enemy(1, new Vector3(240, 700, 0)).GetComponent<RandomMovement>();
+		Enemy(1, new Vector3(240, 700, 0));
 		foreach (PlayerBullet b in Bullets()) b.Recycle();
 		Engine.Step();
 		gun.mBulletPattern = pattern;
@@ -339,7 +339,6 @@ public class BombTests : ShipTests
 		float intensity = light.intensity;
 		PreferenceManager.SetWeaponBought(Constant.Player_Secondary_Weapon_Type.Bomb, 1);
 		EnemyScript a = Enemy(1, new Vector3(100, 600, 0)), b = Enemy(3, new Vector3(400, 300, 0));
-		a.GetComponent<RandomMovement>();
 		scene.player.fireBomb();
 		Run(0.2f);
 		Assert.False(a.collider.enabled || b.collider.enabled);
