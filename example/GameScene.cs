@@ -211,12 +211,12 @@ public class GameScene
 
 	GameObject Boss(int episode, GameObject path)
 	{
-		GameObject b = Obj("Boss" + episode, null, 240, 620, 0, "Boss", false);
+		GameObject b = Obj("Boss" + episode, null, 240, 950, 0, "Boss", false);
 		Sprite(b, "boss");
 		Box(b, 160, 100, false);
 		Add<Rigidbody>(b);
 		Add<FadeOutAllSprites>(b).enabled = false;
-		Add<RandomMovement>(b, m => { m.source = path; m.useSourceAsPath = false; m.time = 2; m.firstMoveTime = 2; });
+		Add<RandomMovement>(b, m => { m.source = path; m.useSourceAsPath = false; m.delay = 3; m.time = 2; m.firstMoveTime = 3; });
 		Cannon[] parts = new Cannon[7];
 		switch (episode)
 		{

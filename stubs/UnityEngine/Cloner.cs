@@ -55,7 +55,7 @@ namespace UnityEngine
 		{
 			for (Type t = from.GetType(); t != null && t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized)
+					if (!f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)))
 						Set(f, to, CopyValue(f.GetValue(from), map));
 		}
 
@@ -85,10 +85,10 @@ namespace UnityEngine
 			}
 			Type type = value.GetType();
 			if (type.IsValueType) return value;
-			if (!type.IsSerializable || value is IEnumerable || value is Delegate) return Skip;
+			if (!type.IsDefined(typeof(SerializableAttribute)) || value is IEnumerable || value is Delegate) return Skip;
 			object copy = Activator.CreateInstance(type, true);
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsNotSerialized) Set(f, copy, CopyValue(f.GetValue(value), map));
+				if (!f.IsDefined(typeof(NonSerializedAttribute))) Set(f, copy, CopyValue(f.GetValue(value), map));
 			return copy;
 		}
 	}

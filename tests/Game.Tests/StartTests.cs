@@ -6,6 +6,7 @@ public class StartTests : GameTest
 	[Fact]
 	public void SplashSetsTheFrameRateAsksForTheMenuAndStartsTheServices()
 	{
+		GoogleMobileAds.Api.InterstitialAd.calls.Clear();
 		Program.Splash();
 		Assert.Equal(60, Application.targetFrameRate);
 		Assert.Equal("UIMain", Application.loadedLevelName);
@@ -13,6 +14,7 @@ public class StartTests : GameTest
 		Assert.Contains("sendContentRequest game_launch", Upsight.calls);
 		Assert.Contains("YOUR_TAPJOY_CONNECT_APP_ID", TapjoyPlugin.connects);
 		Assert.NotNull(GameObject.FindGameObjectWithTag("UpsightManager"));
+		Assert.Equal(new[] { "LoadAd YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID" }, GoogleMobileAds.Api.InterstitialAd.calls);
 	}
 
 	[Fact]
