@@ -184,7 +184,7 @@ namespace UnityEngine
 		{
 			if (to.m_Destroyed || !to.gameObject.isLive) return;
 			foreach (Component c in to.gameObject.m_Components.ToArray())
-				if (c is MonoBehaviour mb && !mb.m_Destroyed && mb.m_Awoken) Messages.Send(mb, message, other, true);
+				if (c is MonoBehaviour mb && !mb.m_Destroyed && mb.m_Awoken) Messages.Send(mb, message, other);
 		}
 	}
 }

@@ -43,13 +43,14 @@ namespace UnityEngine
 
 		internal static void Activate(Behaviour b)
 		{
-			if (deferring || !(b is MonoBehaviour mb)) { if (!(b is MonoBehaviour)) b.m_Awoken = true; return; }
+			if (deferring) return;
+			MonoBehaviour mb = b as MonoBehaviour;
 			if (!b.m_Awoken)
 			{
 				b.m_Awoken = true;
-				Messages.Send(mb, "Awake", null, false);
+				if (mb != null) Messages.Send(mb, "Awake", null);
 			}
-			if (b.m_Enabled && !b.m_Destroyed && b.gameObject.isLive) Messages.Send(mb, "OnEnable", null, false);
+			if (mb != null && b.m_Enabled && !b.m_Destroyed && b.gameObject.isLive) Messages.Send(mb, "OnEnable", null);
 		}
 
 		/// <summary>Runs a change of activity or parent, then sends OnEnable/OnDisable (and Awake the
@@ -69,7 +70,7 @@ namespace UnityEngine
 					if (go.isLive) Activate(b);
 					else if (b.m_Awoken)
 					{
-						if (b.m_Enabled && b is MonoBehaviour mb) Messages.Send(mb, "OnDisable", null, false);
+						if (b.m_Enabled && b is MonoBehaviour mb) Messages.Send(mb, "OnDisable", null);
 						StopRoutines(b as MonoBehaviour);
 					}
 				}
@@ -114,8 +115,8 @@ namespace UnityEngine
 			if (c.m_Destroyed) return;
 			if (c is MonoBehaviour mb && mb.m_Awoken)
 			{
-				if (live && mb.m_Enabled) Messages.Send(mb, "OnDisable", null, false);
-				Messages.Send(mb, "OnDestroy", null, false);
+				if (live && mb.m_Enabled) Messages.Send(mb, "OnDisable", null);
+				Messages.Send(mb, "OnDestroy", null);
 				StopRoutines(mb);
 				invokes.RemoveAll(i => i.owner == mb);
 			}
@@ -251,7 +252,7 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour mb in Running())
 				if (mb.m_Started && mb.m_Enabled && !mb.m_Destroyed && mb.gameObject.isLive)
-					Messages.Send(mb, message, null, false);
+					Messages.Send(mb, message, null);
 		}
 
 		static void RunStarts()
@@ -306,7 +307,7 @@ namespace UnityEngine
 		/// <summary>Stand-in only: the app goes to (true) or comes back from (false) the background.</summary>
 		public static void ApplicationPause(bool paused)
 		{
-			foreach (MonoBehaviour mb in Running()) Messages.Send(mb, "OnApplicationPause", paused, true);
+			foreach (MonoBehaviour mb in Running()) Messages.Send(mb, "OnApplicationPause", paused);
 		}
 
 		/// <summary>Stand-in only: runs frames for the given unscaled seconds, or until stop says so.</summary>

@@ -33,7 +33,7 @@ namespace UnityEngine
 
 		/// <summary>Calls the method with the value when it takes one parameter; false when there is
 		/// no such method.</summary>
-		internal static bool Send(MonoBehaviour target, string name, object value, bool passValue)
+		internal static bool Send(MonoBehaviour target, string name, object value)
 		{
 			MethodInfo m = Find(target.GetType(), name);
 			if (m == null) return false;

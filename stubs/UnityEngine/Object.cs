@@ -154,7 +154,7 @@ namespace UnityEngine
 			bool received = false;
 			foreach (Component c in m_Components.ToArray())
 				if (c is MonoBehaviour mb && !c.m_Destroyed)
-					received |= Messages.Send(mb, methodName, value, true);
+					received |= Messages.Send(mb, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
@@ -213,7 +213,7 @@ namespace UnityEngine
 				if (m_Enabled == value) return;
 				m_Enabled = value;
 				if (!m_GameObject.isLive || !m_Awoken || !(this is MonoBehaviour mb)) return;
-				Messages.Send(mb, value ? "OnEnable" : "OnDisable", null, false);
+				Messages.Send(mb, value ? "OnEnable" : "OnDisable", null);
 			}
 		}
 	}

@@ -40,8 +40,8 @@ public class tk2dSprite : MonoBehaviour
 
 	public bool SetSprite(string spriteName)
 	{
-		foreach (tk2dSpriteDefinition d in collection.spriteDefinitions)
-			if (d.name == spriteName) { _spriteId = GetSpriteIdByName(spriteName); return true; }
+		int id = System.Array.FindIndex(collection.spriteDefinitions, d => d.name == spriteName);
+		if (id >= 0) { _spriteId = id; return true; }
 		Debug.LogError("SetSprite - Sprite not found in collection: " + spriteName);
 		return false;
 	}
