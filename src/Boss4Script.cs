@@ -17,14 +17,10 @@ public class Boss4Script : BaseBossScript {
 			part.rateOfFire = Mathf.Max(0.3f, part.rateOfFire - 0.05f * BossDifficultyLevel);
 		}
 		openBossParts(parts, BossDifficultyLevel <= 5 ? (parts.Length + 1) / 2 : parts.Length);
-		Boss5PartCollosion.onPartDestroyedEvent += onPartDestroyed;
-	}
-
-	void onPartDestroyed() {
-		countDestroyedPart();
+		Boss5PartCollosion.onPartDestroyedEvent += countDestroyedPart;
 	}
 
 	void OnDestroy() {
-		Boss5PartCollosion.onPartDestroyedEvent -= onPartDestroyed;
+		Boss5PartCollosion.onPartDestroyedEvent -= countDestroyedPart;
 	}
 }

@@ -8,9 +8,7 @@ public class ResultTests : GameTest
 
 	public ResultTests()
 	{
-		scene = Level(1, 3);
-		scene.spawner.SetActive(false);
-		Engine.Step();
+		scene = QuietLevel(1, 3);
 	}
 
 	LevelCompleteScript Show(bool won, int episode = 1, int level = 3)
@@ -227,9 +225,7 @@ public class PauseTests : GameTest
 	{
 		Program.Splash();
 		Application.loadedLevelName = "";
-		scene = Level(1);
-		scene.spawner.SetActive(false);
-		Engine.Step();
+		scene = QuietLevel();
 	}
 
 	[Fact]

@@ -10,10 +10,8 @@ public class ShipTests : GameTest
 	protected void Open(Constant.PlayerPlane plane = Constant.PlayerPlane.Plane1)
 	{
 		PreferenceManager.setSelectedPlane(plane);
-		scene = Level(1);
+		scene = QuietLevel();
 		gun = scene.player.mCannon;
-		scene.spawner.SetActive(false);
-		Engine.Step();
 	}
 
 	protected static PlayerBullet[] Bullets() { return Object.FindObjectsOfType(typeof(PlayerBullet)).Cast<PlayerBullet>().ToArray(); }

@@ -40,6 +40,15 @@ public abstract class GameTest
 		return GameScene.Load(episode);
 	}
 
+	/// <summary>A played level with its spawner off, after its first frame.</summary>
+	protected GameScene QuietLevel(int episode = 1, int level = 1)
+	{
+		GameScene scene = Level(episode, level);
+		scene.spawner.SetActive(false);
+		Engine.Step();
+		return scene;
+	}
+
 	protected static void Run(float seconds) { Engine.Run(seconds); }
 	protected static bool RunUntil(System.Func<bool> done, float seconds = 120) { Engine.Run(seconds, done); return done(); }
 }
