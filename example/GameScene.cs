@@ -223,7 +223,9 @@ public class GameScene
 			case 1:
 				string[] guns = { "Barrel", "BackLeft", "BackRight", "MidLeft", "MidRight", "FrontLeft", "FrontRight", "FrontMidLeft", "FrontMidRight" };
 				BossScript tank = Add<BossScript>(b, s => s.blastPrefab = hit);
-				for (int i = 0; i < guns.Length; i++) Set(tank, guns[i], Part<TankPartCollision>(b, guns[i], -80 + 20 * i, i % 2 == 0 ? 30 : -30));
+				// The Barrel is a gun the tank fires (with its laser), not a part to destroy: no hit box.
+				Set(tank, guns[0], Gun(Sprite(Obj(guns[0], b, -80, 30, -1), "bossPart").gameObject, false, false));
+				for (int i = 1; i < guns.Length; i++) Set(tank, guns[i], Part<TankPartCollision>(b, guns[i], -80 + 20 * i, i % 2 == 0 ? 30 : -30));
 				Set(tank, "ShadowSprite", Sprite(Obj("Shadow", b, 10, -10, 1), "boss"));
 				Add<BossColorContoller>(b, c => c.groups = new[] { new SpriteGroupColorPerLevel { sprites = new[] { b.GetComponent<tk2dSprite>() }, colors = new[] { Color.white, new Color(1, 0.8f, 0.8f) } } });
 				break;

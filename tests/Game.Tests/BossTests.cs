@@ -44,7 +44,7 @@ public class BossTests : GameTest
 		GameObject boss = StartBoss(episode, 3);
 		Run(8);
 		int open = boss.GetComponentsInChildren<Boss5PartCollosion>().Count(p => p.gameObject.activeInHierarchy && p.GetComponent<Collider>().enabled);
-		int[] expected = { 3, 3, 3, 4, 6 };
+		int[] expected = { 2, 3, 3, 4, 6 };
 		Assert.Equal(expected[episode - 1], open);
 		int parts = 0;
 		System.Action counted = () => parts++;
@@ -60,7 +60,9 @@ public class BossTests : GameTest
 			TankPartCollision.onPartDestroyedEvent -= counted;
 		}
 		Assert.True(scene.control.isWon);
-		Assert.InRange(parts, episode == 1 ? 2 : expected[episode - 1], 9);
+		if (episode == 1) Assert.Equal(2, parts);
+		else Assert.InRange(parts, expected[episode - 1], 9);
+		Assert.Single(scene.ship.GetComponents<RandomMovement>());
 		Assert.Contains(Constant.Sounds.BOSSEXPLODE.ToString(), Constant.getSoundManager().GetComponent<AudioSource>().played.Select(c => c.name));
 		Assert.False(boss.activeSelf);
 	}
