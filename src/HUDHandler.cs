@@ -11,7 +11,8 @@ public class HUDHandler : MonoBehaviour {
 	public TextMesh bombCountText;
 	public TextMesh shieldCountText;
 
-	void Start() {
+	/// <summary>Every frame, so the labels follow damage, regeneration, bombs spent and shields raised.</summary>
+	void Update() {
 		refresh();
 	}
 

@@ -217,6 +217,23 @@ public class PlayerHitTests : ShipTests
 	}
 
 	[Fact]
+	public void TheHudShowsTheHealthAfterAHitAndTheBombsLeftAfterTheBombButton()
+	{
+		PreferenceManager.SetWeaponBought(Constant.Player_Secondary_Weapon_Type.Bomb, 2);
+		Open();
+		TextMesh health = scene.gui.transform.Find("Health").GetComponent<TextMesh>(), bombs = scene.gui.transform.Find("Bombs").GetComponent<TextMesh>();
+		Assert.Equal("100", health.text);
+		Shot(scene.enemyBullet, scene.ship.transform.position, false);
+		Run(0.05f);
+		Assert.True(Health < 100);
+		Assert.Equal(((int)Health).ToString(), health.text);
+		Assert.Equal("2", bombs.text);
+		scene.gui.transform.Find("BtnBomb").GetComponent<tk2dButton>().Click();
+		Run(0.05f);
+		Assert.Equal("1", bombs.text);
+	}
+
+	[Fact]
 	public void AStoredShieldRisesWhenTheShieldIsGoneAndHealthRegenerates()
 	{
 		Open();
