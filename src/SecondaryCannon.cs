@@ -11,12 +11,14 @@ public class SecondaryCannon : MonoBehaviour {
 	public float bonusTimeSpan = 10f;
 	Constant.Player_Secondary_Weapon_Type weapon;
 
-	/// <summary>Set up before any Start, so the ship's Start can still silence it.</summary>
+	/// <summary>Set up before any Start and only flagged on: the gun's own Start arms it, so a side
+	/// gun that the ship's Start silences fires nothing.</summary>
 	void Awake() {
 		if (gun == null) {
 			gun = GetComponent<Cannon>();
 		}
-		enableSecondaryWeapon(Constant.secondaryWeaponType);
+		setWeapon(Constant.secondaryWeaponType);
+		gun.isTriggerOn = fires();
 	}
 
 	bool fires() {
@@ -33,8 +35,17 @@ public class SecondaryCannon : MonoBehaviour {
 		gun.triggerOff();
 	}
 
-	/// <summary>Lazer is a beam; LaserBurst a fast triple shot; Bomb and Shield a slow single shot.</summary>
 	public void enableSecondaryWeapon(Constant.Player_Secondary_Weapon_Type type) {
+		setWeapon(type);
+		if (fires()) {
+			gun.triggerOn();
+		} else {
+			gun.triggerOff();
+		}
+	}
+
+	/// <summary>Lazer is a beam; LaserBurst a fast triple shot; Bomb and Shield a slow single shot.</summary>
+	void setWeapon(Constant.Player_Secondary_Weapon_Type type) {
 		if (weapon == Constant.Player_Secondary_Weapon_Type.Lazer && type != weapon && gun.laserInstace != null) {
 			gun.laserInstace.gameObject.SetActive(false);
 		}
@@ -55,11 +66,6 @@ public class SecondaryCannon : MonoBehaviour {
 				gun.numberOfBullets = 1;
 				gun.rateOfFire = 0.5f;
 				break;
-		}
-		if (fires()) {
-			gun.triggerOn();
-		} else {
-			gun.triggerOff();
 		}
 	}
 

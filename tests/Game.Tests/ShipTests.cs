@@ -383,4 +383,15 @@ public class BombTests : ShipTests
 		Assert.True(left.isTriggerOn && scene.player.mSecondryCannon2.gun.isTriggerOn);
 		Assert.Equal(3, left.numberOfBullets);
 	}
+
+	[Fact]
+	public void TheSideGunThatTheShipSilencesFiresNoBeam()
+	{
+		Constant.secondaryWeaponType = Constant.Player_Secondary_Weapon_Type.Lazer;
+		Open();
+		Run(3);
+		PlayerBullet beam = Assert.Single(Bullets(), b => b.isLaser && b.gameObject.activeSelf);
+		Assert.Same(scene.player.mSecondryCannon1.gun.laserInstace, beam);
+		Assert.Null(scene.player.mSecondryCannon2.gun.laserInstace);
+	}
 }
