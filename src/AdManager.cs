@@ -97,12 +97,22 @@ public class AdManager
 
     public static void RequestAdmobBanner()
     {
+        bannerView = new BannerView(AdMob_BannerAd);
+        bannerView.LoadAd(new AdRequest.Builder().Build());
     }
     public static void ShowAdmobBanner()
     {
+        if (bannerView != null)
+        {
+            bannerView.Show();
+        }
     }
     public static void HideAdmobBanner()
     {
+        if (bannerView != null)
+        {
+            bannerView.Hide();
+        }
     }
 
 

@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads plugin (legacy API): a plain stand-in of the ad service. It
-// logs what was asked; with no network an interstitial never finishes loading.
+// logs what was asked; with no network no ad (interstitial or banner) ever finishes loading.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,7 +13,17 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	public class BannerView { }
+	public class BannerView
+	{
+		/// <summary>Stand-in only: every call made, in order.</summary>
+		public static readonly List<string> calls = new List<string>();
+		readonly string adUnitId;
+
+		public BannerView(string adUnitId) { this.adUnitId = adUnitId; }
+		public void LoadAd(AdRequest request) { InterstitialAd.Record(calls, "LoadAd " + adUnitId); }
+		public void Show() { InterstitialAd.Record(calls, "Show " + adUnitId); }
+		public void Hide() { InterstitialAd.Record(calls, "Hide " + adUnitId); }
+	}
 
 	public class InterstitialAd
 	{
@@ -22,11 +32,11 @@ namespace GoogleMobileAds.Api
 		readonly string adUnitId;
 
 		public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
-		public void LoadAd(AdRequest request) { Record("LoadAd " + adUnitId); }
+		public void LoadAd(AdRequest request) { Record(calls, "LoadAd " + adUnitId); }
 		public bool IsLoaded() { return false; }
-		public void Show() { Record("Show " + adUnitId); }
+		public void Show() { Record(calls, "Show " + adUnitId); }
 
-		static void Record(string call)
+		internal static void Record(List<string> calls, string call)
 		{
 			calls.Add(call);
 			Debug.Log("[ads stand-in] " + call);

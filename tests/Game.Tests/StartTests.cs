@@ -7,6 +7,7 @@ public class StartTests : GameTest
 	public void SplashSetsTheFrameRateAsksForTheMenuAndStartsTheServices()
 	{
 		GoogleMobileAds.Api.InterstitialAd.calls.Clear();
+		GoogleMobileAds.Api.BannerView.calls.Clear();
 		Program.Splash();
 		Assert.Equal(60, Application.targetFrameRate);
 		Assert.Equal("UIMain", Application.loadedLevelName);
@@ -15,6 +16,14 @@ public class StartTests : GameTest
 		Assert.Contains("YOUR_TAPJOY_CONNECT_APP_ID", TapjoyPlugin.connects);
 		Assert.NotNull(GameObject.FindGameObjectWithTag("UpsightManager"));
 		Assert.Equal(new[] { "LoadAd YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID" }, GoogleMobileAds.Api.InterstitialAd.calls);
+		Assert.Equal(new[] { "LoadAd YOUR_ADMOB_BANNER_AD_UNIT_ID", "Hide YOUR_ADMOB_BANNER_AD_UNIT_ID" }, GoogleMobileAds.Api.BannerView.calls);
+
+		Engine.Reset();
+		ResetStatics();
+		Constant.AdsRemoved = true;
+		GoogleMobileAds.Api.BannerView.calls.Clear();
+		Program.Splash();
+		Assert.Empty(GoogleMobileAds.Api.BannerView.calls);
 	}
 
 	[Fact]

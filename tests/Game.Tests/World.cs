@@ -26,7 +26,8 @@ public abstract class GameTest
 	protected static void ResetStatics()
 	{
 		if (initial.Count == 0)
-			foreach (System.Reflection.FieldInfo f in typeof(Constant).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+			foreach (System.Type type in new[] { typeof(Constant), typeof(AdManager) })
+			foreach (System.Reflection.FieldInfo f in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
 				if (!f.IsLiteral && !f.IsInitOnly) initial[f] = f.GetValue(null);
 		foreach (KeyValuePair<System.Reflection.FieldInfo, object> f in initial) f.Key.SetValue(null, f.Value);
 	}
