@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The fourth episode's boss, started while the last waves still fly: half its parts open up to
-/// level 5 and all of them above, and its guns fire faster as the level rises.
+/// The fourth episode's boss, started once the last wave is sent, while that wave still flies: half
+/// its parts open up to level 5 and all of them above, and its guns fire faster as the level rises.
 /// </summary>
 public class Boss4Script : BaseBossScript {
 

@@ -42,7 +42,8 @@ public class BossTests : GameTest
 	public void EachEpisodesBossStartsAtTheLevelsDifficultyAndFallsPartByPart(int episode)
 	{
 		GameObject boss = StartBoss(episode, 3);
-		Run(8);
+		// The boss comes after the last wave: no wave is sent once it has started.
+		Assert.False(RunUntil(() => scene.waves.airEnemies.Count > 0, 8));
 		int open = boss.GetComponentsInChildren<Boss5PartCollosion>().Count(p => p.gameObject.activeInHierarchy && p.GetComponent<Collider>().enabled);
 		int[] expected = { 2, 3, 3, 4, 6 };
 		Assert.Equal(expected[episode - 1], open);

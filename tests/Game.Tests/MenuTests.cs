@@ -290,7 +290,9 @@ public class RuleTests : GameTest
 			for (int level = 0; level <= 10; level++)
 			{
 				TextAsset file = (TextAsset)Resources.Load("E" + episode + "L" + level, typeof(TextAsset));
-				string[] waves = file.text.Split('\n');
+				// Episode 4 starts its boss on the line before the last, so only its tables end with a newline.
+				Assert.Equal(episode == 4, file.text.EndsWith("\n"));
+				string[] waves = file.text.TrimEnd('\n').Split('\n');
 				Assert.InRange(waves.Length, 2, 7);
 				foreach (string wave in waves)
 				{
