@@ -117,13 +117,17 @@ public class AdManager
 
 
     /// <summary>
-    /// Replaces the static interstitial each call, so an ad that was still loading is dropped for a
-    /// fresh one.
+    /// Replaces the static interstitial each call, so an ad that was still loading is destroyed and
+    /// dropped for a fresh one.
     /// </summary>
     public static void RequestAdMobInterstitial()
     {
         if (!Constant.AdsRemoved)
         {
+            if (interstitial != null)
+            {
+                interstitial.Destroy();
+            }
             interstitial = new InterstitialAd(AdMob_AllInterstitial);
             AdRequest request = new AdRequest.Builder().Build();
             interstitial.LoadAd(request);
@@ -131,13 +135,14 @@ public class AdManager
         }
     }
     /// <summary>
-    /// If no ad is ready, this starts a new load instead, so only a later call can show it.
+    /// If no ad is ready, or none was requested yet, this starts a new load instead, so only a
+    /// later call can show it.
     /// </summary>
     public static void ShowAdmonInterstitial()
     {
         if (!Constant.AdsRemoved)
         {
-            if (interstitial.IsLoaded())
+            if (interstitial != null && interstitial.IsLoaded())
             {
                 interstitial.Show();
                 UnityEngine.Debug.Log("ShowAdmonInterstitial");

@@ -14,8 +14,11 @@ public class UpsightAdmanager : MonoBehaviour
     {
         // Kept across scene loads so the tag lookup in AdManager keeps working.
         DontDestroyOnLoad(gameObject);
-        // Initialised with the Android keys only.
-        Upsight.init(androidAppToken, androidAppSecret, null);
+        // Initialised with the keys of the platform the game runs on.
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+            Upsight.init(iosAppToken, iosAppSecret, null);
+        else
+            Upsight.init(androidAppToken, androidAppSecret, null);
         Upsight.requestAppOpen();
     }
     public void SendContentRequest(string placement)

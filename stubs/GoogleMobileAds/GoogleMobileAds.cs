@@ -35,6 +35,7 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) { Record(calls, "LoadAd " + adUnitId); }
 		public bool IsLoaded() { return false; }
 		public void Show() { Record(calls, "Show " + adUnitId); }
+		public void Destroy() { Record(calls, "Destroy " + adUnitId); }
 
 		internal static void Record(List<string> calls, string call)
 		{

@@ -259,7 +259,7 @@ public class PauseTests : GameTest
 		scene.health.damagePlayer(40);
 		scene.pause.onPauseClicked();
 		scene.pausePanel.transform.Find("BtnMainMenu").GetComponent<tk2dButton>().Click();
-		Assert.Single(GoogleMobileAds.Api.InterstitialAd.calls);
+		Assert.Equal(new[] { "Destroy YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID", "LoadAd YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID" }, GoogleMobileAds.Api.InterstitialAd.calls);
 		Assert.True(scene.pausePanel.transform.Find("BGWait").gameObject.activeSelf);
 		Assert.Equal(scene.health.getMaxHealth(), scene.health.getCurrentHealth());
 		Assert.False(scene.ship.GetComponent<Collider>().enabled);

@@ -45,9 +45,9 @@ public class AdAndPartnerTests : GameTest
 	public void AnInterstitialNotLoadedIsRequestedAgainAndNothingIsAskedOnceAdsAreRemoved()
 	{
 		GoogleMobileAds.Api.InterstitialAd.calls.Clear();
-		AdManager.RequestAdMobInterstitial();
 		AdManager.ShowAdmonInterstitial();
-		Assert.Equal(new[] { "LoadAd YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID", "LoadAd YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID" }, GoogleMobileAds.Api.InterstitialAd.calls);
+		AdManager.ShowAdmonInterstitial();
+		Assert.Equal(new[] { "LoadAd YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID", "Destroy YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID", "LoadAd YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID" }, GoogleMobileAds.Api.InterstitialAd.calls);
 
 		Constant.AdsRemoved = true;
 		Upsight.calls.Clear();
@@ -56,7 +56,7 @@ public class AdAndPartnerTests : GameTest
 		AdManager.ShowMopubInterstitial();
 		AdManager.ShowPHContent("level_complete");
 		AdManager.initTapJoy();
-		Assert.Equal(2, GoogleMobileAds.Api.InterstitialAd.calls.Count);
+		Assert.Equal(3, GoogleMobileAds.Api.InterstitialAd.calls.Count);
 		Assert.Empty(Upsight.calls);
 		Assert.Empty(TapjoyPlugin.connects);
 	}
@@ -70,6 +70,11 @@ public class AdAndPartnerTests : GameTest
 		Engine.ApplicationPause(true);
 		Engine.ApplicationPause(false);
 		Assert.Equal(new[] { "init token", "requestAppOpen", "requestAppOpen" }, Upsight.calls);
+
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		Build.Add<UpsightAdmanager>(Build.Obj("UpsightIos"), u => { u.androidAppToken = "token"; u.iosAppToken = "ios token"; });
+		Engine.Step();
+		Assert.Equal("init ios token", Upsight.calls[3]);
 	}
 
 	[Fact]
