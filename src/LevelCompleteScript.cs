@@ -444,6 +444,7 @@ public class LevelCompleteScript : MonoBehaviour {
     void continuePurchased() {
         // if clicked on continue in the box then bring back alive 
         ContinueDialog.SetActive(false);
+        timerPaused = false;
         ((PlayerControlScript)transform.parent.gameObject.GetComponent<PlayerControlScript>()).Relife();
         Constant.resumeGame();
         LevelCompleteScript scr = this;

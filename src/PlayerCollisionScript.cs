@@ -71,18 +71,22 @@ public class PlayerCollisionScript : MonoBehaviour {
             {
                 GameObject.Find("GUI").SendMessage("onSheildPressed");
             }
-            if (CurrentSheild > 0)
+            // As with bullets, the tutorial changes neither shield nor health.
+            if (!Constant.IS_CURRENTLY_PLAYING_TUTORIAL)
             {
-                Constant.getSoundManager().playSound(Constant.Sounds.PLAYERSHIELDHIT);
-                // Lasers hurt every physics step while overlapping, so damage is scaled to DAMAGE
-                // * 2 per second instead of a per-hit amount.
-                CurrentSheild -= lOEnemyScript.DAMAGE * Time.deltaTime * 2;
-            }
-            else
-            {
-                Constant.getSoundManager().playSound(Constant.Sounds.PLAYERHIT);
-                sheildSprite.gameObject.SetActive(false);
-                CurrentHealth -= lOEnemyScript.DAMAGE * Time.deltaTime * 2;
+                if (CurrentSheild > 0)
+                {
+                    Constant.getSoundManager().playSound(Constant.Sounds.PLAYERSHIELDHIT);
+                    // Lasers hurt every physics step while overlapping, so damage is scaled to DAMAGE
+                    // * 2 per second instead of a per-hit amount.
+                    CurrentSheild -= lOEnemyScript.DAMAGE * Time.deltaTime * 2;
+                }
+                else
+                {
+                    Constant.getSoundManager().playSound(Constant.Sounds.PLAYERHIT);
+                    sheildSprite.gameObject.SetActive(false);
+                    CurrentHealth -= lOEnemyScript.DAMAGE * Time.deltaTime * 2;
+                }
             }
             Handheld.Vibrate();
             if (CurrentHealth <= 0)

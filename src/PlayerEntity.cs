@@ -202,6 +202,8 @@ public class PlayerEntity : Entity {
                 mSecondryCannon2.triggerOff();
                 wingmen.GetComponent<WingMen>().Enable();
                 // Wingmen revert after the secondary cannon's bonus time span.
+                // A second wingmen pickup starts the span again.
+                CancelInvoke("disableWingmen");
                 this.Invoke("disableWingmen", this.mSecondryCannon1.bonusTimeSpan);
 			} else if (mPickUp.mSecondaryWeaponType == Constant.Player_Secondary_Weapon_Type.LaserBurst || mPickUp.mSecondaryWeaponType == Constant.Player_Secondary_Weapon_Type.Lazer ){
                 mSecondryCannon2.triggerOff();
@@ -269,7 +271,10 @@ public class PlayerEntity : Entity {
                 mSecondryCannon1.enableSecondaryWeapon(Constant.secondaryWeaponType);
                 mSecondryCannon2.enableSecondaryWeapon(Constant.secondaryWeaponType);
             }
-            wingmen.GetComponent<WingMen>().Disable();
+            // Wingmen chosen as the secondary weapon stay for the rest of the level.
+            if(Constant.secondaryWeaponType != Constant.Player_Secondary_Weapon_Type.Wingmen){
+                wingmen.GetComponent<WingMen>().Disable();
+            }
         }
     }
 

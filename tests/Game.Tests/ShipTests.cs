@@ -194,6 +194,11 @@ public class PlayerHitTests : ShipTests
 		Run(1);
 		Assert.InRange(100 - Health, 27.5f, 31);
 		Assert.True(laser.gameObject.activeSelf);
+
+		Constant.IS_CURRENTLY_PLAYING_TUTORIAL = true;
+		float before = Health;
+		Run(1);
+		Assert.True(Health >= before);
 	}
 
 	[Fact]
@@ -335,12 +340,27 @@ public class PickupTests : ShipTests
 		Assert.False(left.isTriggerOn);
 		Assert.False(left.laserInstace.gameObject.activeSelf);
 
-		ship.pickUpUpgrade(new DTO.Pickup { isSecondaryWeaponUpgrade = true, mSecondaryWeaponType = Constant.Player_Secondary_Weapon_Type.Wingmen });
+		DTO.Pickup wingmen = new DTO.Pickup { isSecondaryWeaponUpgrade = true, mSecondaryWeaponType = Constant.Player_Secondary_Weapon_Type.Wingmen };
+		ship.pickUpUpgrade(wingmen);
 		Assert.True(ship.wingmen.activeSelf);
 		Run(1);
 		Assert.Contains(Bullets(), b => b.transform.position.x < scene.ship.transform.position.x - 50);
-		Run(ship.mSecondryCannon1.bonusTimeSpan);
+		ship.pickUpUpgrade(wingmen);
+		Run(ship.mSecondryCannon1.bonusTimeSpan - 0.5f);
+		Assert.True(ship.wingmen.activeSelf);
+		Run(1);
 		Assert.False(ship.wingmen.activeSelf);
+	}
+
+	[Fact]
+	public void ChosenWingmenStayWhenAWingmenBonusRunsOut()
+	{
+		Constant.secondaryWeaponType = Constant.Player_Secondary_Weapon_Type.Wingmen;
+		Open();
+		Assert.True(scene.player.wingmen.activeSelf);
+		scene.player.pickUpUpgrade(new DTO.Pickup { isSecondaryWeaponUpgrade = true, mSecondaryWeaponType = Constant.Player_Secondary_Weapon_Type.Wingmen });
+		Run(scene.player.mSecondryCannon1.bonusTimeSpan + 0.5f);
+		Assert.True(scene.player.wingmen.activeSelf);
 	}
 }
 
