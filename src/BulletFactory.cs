@@ -22,7 +22,7 @@ public class BulletFactory : MonoBehaviour
 		// Data is reparsed on every call, so changes to Constant.bullets take effect immediately.
 		bulletInfoList = Constant.parseJsonToBulletsData(Constant.bullets);
 		PlayerBullet pBullet;
-		pBullet = (PlayerBullet)Instantiate(playerBullet, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
+		pBullet = (PlayerBullet)Instantiate(playerBullet, new Vector3(0, 0, 0), Quaternion.identity);
 		// Throws KeyNotFoundException if bulletMetaId is not in the parsed data.
 		pBullet.MetaInfo = bulletInfoList[bulletMetaId];
 		pBullet.IsEnemyBullet = isEnemy;
@@ -33,7 +33,7 @@ public class BulletFactory : MonoBehaviour
 	{
 		bulletInfoList = Constant.parseJsonToBulletsData(Constant.bullets);
 		SecondryEmo pSecondryEmo;
-		pSecondryEmo = (SecondryEmo)Instantiate(secondryEmo, new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
+		pSecondryEmo = (SecondryEmo)Instantiate(secondryEmo, new Vector3(0, 0, 0), Quaternion.identity);
 		pSecondryEmo.MetaInfo = bulletInfoList[bulletMetaId];
 		// The clip is picked by the meta id, so mAnimationsList must have an entry at every id
 		// used.

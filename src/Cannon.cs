@@ -85,6 +85,8 @@ public class Cannon : MonoBehaviour {
 	public float occilationMagnitude = 80;
 	void Fire() {
 		if (this.gameObject.activeSelf == false) {
+			// The chain ends here, so a later triggerOn starts it again.
+			isFiring = false;
 			return;
 		}
 		
@@ -445,13 +447,13 @@ public class Cannon : MonoBehaviour {
 		
 		if (isFiredByPlayer) {
 			toFollow = GameObject.FindGameObjectWithTag ("enemy");
-			// When no object is tagged "enemy", one tagged "BossPart" must exist, because
-			// .gameObject on a null result throws. The same holds for "Player" below.
+			// When no object is tagged "enemy", one tagged "BossPart" is followed. With no target
+			// at all (nor a "Player" below) the shots fly straight up.
 			if(toFollow == null) {
-				toFollow = GameObject.FindGameObjectWithTag ("BossPart").gameObject;
+				toFollow = GameObject.FindGameObjectWithTag ("BossPart");
 			}
 		} else {
-			toFollow = GameObject.FindGameObjectWithTag ("Player").gameObject;
+			toFollow = GameObject.FindGameObjectWithTag ("Player");
 		}
 		
 		if(numberOfBullets == 3) {

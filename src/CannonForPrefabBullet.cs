@@ -75,7 +75,11 @@ public class CannonForPrefabBullet : MonoBehaviour {
 	private void Fire()
 	{
 		if(!gameObject.activeSelf)
+		{
+			// The chain ends here, so a later triggerOn starts it again.
+			isFiring = false;
 			return;
+		}
 		switch(mBulletPattern)
 		{
 		case Constant.Bullet_Pattern.STRAIGHT:
@@ -315,14 +319,14 @@ public class CannonForPrefabBullet : MonoBehaviour {
 		if(isFiredByPlayer)
 			{
 			// The first object found with the tag is targeted. BossPart is only used when no
-			// "enemy" object exists.
+			// "enemy" object exists; with neither (or no "Player" below) the shots fly straight up.
 			player = GameObject.FindGameObjectWithTag("enemy");
 				// for boss - as we need to hit part of boss, we need to hardcode it
 					if(player == null){
-							player = GameObject.FindGameObjectWithTag("BossPart").gameObject;
+							player = GameObject.FindGameObjectWithTag("BossPart");
 						}
 			}
-		else player = GameObject.FindGameObjectWithTag("Player").gameObject;
+		else player = GameObject.FindGameObjectWithTag("Player");
 		if(numberOfBullets == 3)
 		{
 			Vector3 pos = gameObject.transform.position;
@@ -400,7 +404,7 @@ public class CannonForPrefabBullet : MonoBehaviour {
 		
 		// The sound plays once per bullet, so a 5-bullet volley plays it five times.
 		if(isPlayerBullet)
-			Constant.getSoundManager().playSound(Constant.Sounds.FIRE2);
+			Constant.getSoundManager().playSound(FireSound);
 		
 		return bullet;
 	}

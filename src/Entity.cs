@@ -127,6 +127,7 @@ public class Entity : MonoBehaviour
 		}
 		set
 		{
+			this.spriteId = value;
 			this.gameObject.GetComponent<tk2dSprite>().spriteId = value;
 		}
 	}

@@ -246,6 +246,7 @@ public class PlayerBullet : Entity {
             BossBaseCollisionScript loBossBaseCollision = colObject.GetComponent<BossBaseCollisionScript>();
             if (loEnemyScript != null || loBoss5PartCollisionScript != null || loBossBaseCollision != null)
             {
+                inCollider = true;
                 // 86.1 is added to the laser position to get the point the length is measured
                 // from.
                 float lhitPointY = transform.position.y + 86.1f;
@@ -268,6 +269,15 @@ public class PlayerBullet : Entity {
 
 
     public void OnTriggerExit(Collider colObject)
+    {
+        inCollider = false;
+    }
+
+    /// <summary>
+    /// Cleared before each physics step and set again by OnTriggerStay while the laser still
+    /// touches; a collider that is disabled or deactivated sends no OnTriggerExit.
+    /// </summary>
+    void FixedUpdate()
     {
         inCollider = false;
     }

@@ -99,6 +99,61 @@ public class FlyAndShootTests : ShipTests
 	}
 
 	[Fact]
+	public void WithNothingToFollowShotsFlyStraightUpAndAGunSwitchedOffAndOnFiresAgain()
+	{
+		Open(Constant.PlayerPlane.Plane2);
+		gun.triggerOff();
+		Run(1);
+		gun.mBulletPattern = Constant.Bullet_Pattern.FOLLOW;
+		gun.numberOfBullets = 1;
+		CannonForPrefabBullet cannon = Build.Add<CannonForPrefabBullet>(Build.Obj("PrefabCannon", null, 100, 100), c => { c.bulletPrefab = scene.playerBullet; c.isPlayerBullet = true; c.numberOfBullets = 1; c.startDelay = 0.1f; c.rateOfFire = 1; });
+		foreach (PlayerBullet b in Bullets()) b.Recycle();
+		gun.SendMessage("Fire");
+		cannon.triggerOn();
+		Run(0.15f);
+		PlayerBullet[] shots = Bullets();
+		Assert.Equal(2, shots.Length);
+		Assert.Contains(shots, b => b.SpriteId == (int)Constant.BulletSprite.Fire1);
+		float[] before = shots.Select(b => b.transform.position.y).ToArray();
+		Run(0.1f);
+		for (int i = 0; i < 2; i++)
+			Assert.True(shots[i].transform.position.y > before[i] && Mathf.Round(shots[i].transform.eulerAngles.z) == 90);
+
+		gun.triggerOn();
+		gun.gameObject.SetActive(false);
+		cannon.gameObject.SetActive(false);
+		Run(1.2f);
+		foreach (PlayerBullet b in Bullets()) b.Recycle();
+		gun.gameObject.SetActive(true);
+		cannon.gameObject.SetActive(true);
+		gun.triggerOn();
+		cannon.triggerOn();
+		Run(0.6f);
+		Assert.Contains(Bullets(), b => b.transform.position.x == 100);
+		Assert.Contains(Bullets(), b => b.transform.position.x == 240);
+	}
+
+	[Fact]
+	public void AResizingLaserStopsAtWhatItTouchesAndGrowsBackWhenThatIsGone()
+	{
+		Open();
+		GameObject beam = Build.Obj("Beam", null, 240, 100);
+		Build.Box(beam, 20, 400).center = new Vector3(0, 200, 0);
+		Build.Add<Rigidbody>(beam);
+		PlayerBullet laser = Build.Add<PlayerBullet>(beam, l => { l.isLaser = l.isPlayerBullet = l.shouldResizeLazer = true; });
+		GameObject part = Build.Obj("Part", null, 240, 400);
+		Build.Box(part, 100, 300);
+		Build.Add<Boss5PartCollosion>(part, p => p.health = 1000);
+		Run(0.5f);
+		float longest = 0;
+		for (int i = 0; i < 20; i++) { Engine.Step(); longest = Mathf.Max(longest, beam.transform.localScale.y); }
+		Assert.InRange(longest, 0.5f, 0.55f);
+		part.SetActive(false);
+		Run(0.2f);
+		Assert.Equal(1, beam.transform.localScale.y);
+	}
+
+	[Fact]
 	public void ALaserStaysWithItsCannonAndAClusterBurstsRoundACircle()
 	{
 		Open();
