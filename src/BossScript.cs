@@ -290,7 +290,7 @@ public class BossScript : BaseBossScript {
 
 	public void onDestoryPart() {
 		BossGunCount--;
-		if(BossGunCount <= 0) { // boss destroyed
+		if(BossGunCount == 0) { // boss destroyed, once: a part still left past the count ends nothing
 			Constant.getSoundManager().playSound(Constant.Sounds.BOSSEXPLODE);
 			StartCoroutine(blastAnimations());
 			print( "************ LEVEL COMPLETE ********************" );

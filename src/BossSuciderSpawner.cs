@@ -45,7 +45,7 @@ public class BossSuciderSpawner : MonoBehaviour {
 					p.transform.localScale = new Vector3( 0.75f, 0.75f, 1 );
 					
 					iTween.MoveBy (p, new Vector3 (-100,0,-4), 3);
-					StartCoroutine(applyScript(p));
+					p.GetComponent<EnemyScript>().StartCoroutine(applyScript(p));
 					yield return new WaitForSeconds(0.2f);
 				}
 				yield return new WaitForSeconds(1);
@@ -55,7 +55,7 @@ public class BossSuciderSpawner : MonoBehaviour {
 
 	/// <summary>
 	/// The movement script is added after 1 second, so the enemy first drifts only under the iTween
-	/// move.
+	/// move. It runs on the enemy itself, so StopSpawning does not cancel it.
 	/// </summary>
 	IEnumerator applyScript(GameObject obj) {
 		obj.transform.Rotate(0, 0, -90);

@@ -221,11 +221,11 @@ public class EnemyContaierHandler : MonoBehaviour {
 			yield return new WaitForSeconds(7); //BossDelayTime
 		}
 
-		// The bosses array is indexed by level, so level must be at least 1 and no greater than
-		// bosses.Length.
+		// The bosses array is indexed by level, so level must be no greater than bosses.Length; the
+		// tutorial's level 0 gets the first level's boss.
 		if(canHaveOtherEpisodeBosses==true)
 		{
-			GameObject instanceObj=bosses[level-1];
+			GameObject instanceObj=bosses[Mathf.Max(level,1)-1];
 
 			Boss = Instantiate(instanceObj) as GameObject;
 			
@@ -387,8 +387,7 @@ public class EnemyContaierHandler : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Dequeues only from the air queue, so any ground or sea definitions keep the loop running
-	/// forever.
+	/// Each step sends the next group of every location's queue until all three are empty.
 	/// </summary>
 	IEnumerator startSpawining()
 	{
@@ -399,6 +398,14 @@ public class EnemyContaierHandler : MonoBehaviour {
 			if(airEnemies.Count>0)
 			{
 				spawnEnemyFromDefinition(airEnemies.Dequeue());
+			}
+			if(groundEnemies.Count>0)
+			{
+				spawnEnemyFromDefinition(groundEnemies.Dequeue());
+			}
+			if(seaEnemies.Count>0)
+			{
+				spawnEnemyFromDefinition(seaEnemies.Dequeue());
 			}
 			
 			yield return new WaitForSeconds(groupExternalDelta);
@@ -889,7 +896,7 @@ public class EnemyContaierHandler : MonoBehaviour {
 				break;
 			case 'R':
 				
-				def.moveType = Constant.EnemyMovePattern.LShapeLeft;
+				def.moveType = Constant.EnemyMovePattern.LShapeRight;
 				break;
 			default:
 				def.moveType = Constant.EnemyMovePattern.LShapeRight;

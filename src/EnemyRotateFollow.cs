@@ -17,7 +17,7 @@ public class EnemyRotateFollow : MonoBehaviour {
 	{
 		// The player must exist when this starts, or this line throws.
 		target=GameObject.FindGameObjectWithTag("Player").gameObject;
-		lastAngle = Constant.getAngle (target.transform.position, transform.position);
+		lastAngle = Mathf.Rad2Deg * Constant.getAngle (target.transform.position, transform.position);
 
 		StartCoroutine("startSetState");
 	}

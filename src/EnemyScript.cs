@@ -42,7 +42,7 @@ public class EnemyScript : MonoBehaviour
 
 	public bool considerBaseHealth;
 
-	void Start()
+	void OnEnable()
 	{
 		tk2dSprite sprite = GetComponent<tk2dSprite>();
 		if (sprite != null)
@@ -62,7 +62,8 @@ public class EnemyScript : MonoBehaviour
 		total_HEalth = (int)CurrentHealth;
         DefaultPosition = this.transform.localPosition;
 
-        // Restores the visible, hittable state that the death sequence turns off.
+        // Restores the visible, hittable state that the death sequence turns off. This runs on
+        // every activation, so an enemy spawned again from the pool starts whole.
         if (deathAnimation != null)
         {
             collider.enabled = true;
@@ -137,8 +138,8 @@ public class EnemyScript : MonoBehaviour
 		// Keeps the rigidbody from sleeping, which could otherwise stop trigger contacts.
 		if (base.gameObject.rigidbody != null)
 			base.gameObject.rigidbody.WakeUp();
-		// Below y = -50 the enemy counts as gone. Asteroids are reset to visible, hittable and
-		// opaque in place.
+		// Below y = -50 the enemy counts as gone. Asteroids are reset to visible, hittable, opaque
+		// and at full health in place.
 		if (base.transform.position.y < -50f && shouldDestroyWhenOutOfBounds)
 		{
 			if (!isAstroid)
@@ -150,6 +151,7 @@ public class EnemyScript : MonoBehaviour
 				deathAnimation.gameObject.SetActive(false);
 				this.gameObject.SetActive(true);
 				this.gameObject.collider.enabled = true;
+				this.CurrentHealth = total_HEalth;
 				this.gameObject.GetComponent<tk2dSprite>().color = new UnityEngine.Color(this.gameObject.GetComponent<tk2dSprite>().color.r, this.gameObject.GetComponent<tk2dSprite>().color.g, this.gameObject.GetComponent<tk2dSprite>().color.b, 1f);
 			}
 		}
@@ -398,12 +400,14 @@ public class EnemyScript : MonoBehaviour
         Constant.getSoundManager().playSound(Constant.Sounds.ENEMYDIE);
     }
 
+    IEnumerator flash;
     void hitColorFlash(UnityEngine.Color target)
     {
-        // This also stops a burningEnemy coroutine that is still waiting, so its damage is never
-        // applied.
-        StopAllCoroutines();
-        StartCoroutine(colorRedFlash(GetComponent<tk2dSprite>(), target));
+        // Only the previous flash is stopped; a burningEnemy coroutine that is still waiting goes on.
+        if (flash != null)
+            StopCoroutine(flash);
+        flash = colorRedFlash(GetComponent<tk2dSprite>(), target);
+        StartCoroutine(flash);
     }
 
     /// <summary>

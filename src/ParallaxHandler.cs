@@ -91,10 +91,12 @@ public class ParallaxHandler : MonoBehaviour {
             // SPEED, which scrolls it upward.
             yOffset -= SPEED * Time.deltaTime;
 
-            // Only the upward overflow is wrapped here; a falling offset is left for the texture's
-            // own wrap mode.
+            // The offset is wrapped into 0..1 both ways, so the original-offset check above sees it
+            // come round again.
             if (yOffset > 1) {
                 yOffset -= 1;
+            } else if (yOffset < 0) {
+                yOffset += 1;
             }
 
             GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2(0, yOffset));

@@ -164,10 +164,10 @@ namespace UnityEngine
 			return r.handle;
 		}
 
-		internal static void StopRoutines(MonoBehaviour owner)
+		internal static void StopRoutines(MonoBehaviour owner, IEnumerator only = null)
 		{
 			if (ReferenceEquals(owner, null)) return;
-			foreach (Routine r in routines) if (r.owner == (object)owner) r.done = true;
+			foreach (Routine r in routines) if (r.owner == (object)owner && (only == null || r.stack.Contains(only))) r.done = true;
 		}
 
 		static void Advance(Routine r)

@@ -227,6 +227,7 @@ namespace UnityEngine
 			return e == null ? null : StartCoroutine(e);
 		}
 		public void StopAllCoroutines() { Engine.StopRoutines(this); }
+		public void StopCoroutine(IEnumerator routine) { Engine.StopRoutines(this, routine); }
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
 		public void CancelInvoke() { Engine.CancelInvokes(this, null); }

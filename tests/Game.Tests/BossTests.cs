@@ -6,9 +6,10 @@ public class BossTests : GameTest
 {
 	GameScene scene;
 
-	GameObject StartBoss(int episode, int level)
+	GameObject StartBoss(int episode, int level, System.Action<GameObject> setUp = null)
 	{
 		scene = Level(episode, level);
+		if (setUp != null) setUp(scene.boss);
 		scene.ship.GetComponent<Collider>().enabled = false;
 		Engine.Step();
 		scene.player.mCannon.triggerOff();
@@ -97,6 +98,21 @@ public class BossTests : GameTest
 		Assert.Contains("boss has : 4", log);
 		Assert.False(scene.boss.transform.Find("FrontLeft").gameObject.activeSelf);
 		Assert.True(scene.boss.transform.Find("MidRight").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ATankPartLeftPastTheCountEndsTheLevelNoSecondTime()
+	{
+		StartBoss(1, 3, boss =>
+		{
+			GameObject barrel = boss.transform.Find("Barrel").gameObject;
+			Build.Box(barrel, 40, 40);
+			Build.Add<TankPartCollision>(barrel, p => p.health = 60);
+		});
+		Assert.Contains("boss has : 2", log);
+		Assert.True(DestroyPartByPart());
+		Assert.Single(log, l => l.Contains("LEVEL COMPLETE"));
+		Assert.Single(scene.ship.GetComponents<RandomMovement>());
 	}
 
 	[Fact]

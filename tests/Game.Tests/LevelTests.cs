@@ -48,6 +48,28 @@ public class WaveTests : GameTest
 		Assert.DoesNotContain(log, l => l.StartsWith("ERROR"));
 		Assert.Equal(new[] { "TopToDown", "TopToDown", "TopToDownLeft" }, scene.spawner.GetComponentsInChildren<RandomMovement>().Select(m => m.source.name).OrderBy(n => n));
 	}
+
+	[Fact]
+	public void GroundAndSeaColumnsSpawnTheirGroupsAndTheNextWaveFollows()
+	{
+		File.WriteAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "E9L2.txt"), "1:(1C->V)\t\t\t\t1:(1L->V)\t\t\t\t1:(1R->V)\n1:(1C->V)");
+		PreferenceManager.setHasTutorialPlayed();
+		Constant.CURRENT_EP = 9;
+		Constant.CURRENT_LVL = 2;
+		GameScene scene = GameScene.Load(1);
+		scene.waves.groundEnemyPrefabs = scene.waves.seaEnemyPrefabs = scene.waves.airEnemyPrefabs;
+		Assert.True(RunUntil(() => Constant.GroundEnemyCount == 4, 30));
+	}
+
+	[Fact]
+	public void TheTutorialGetsTheFirstLevelsBossWhenBossesComeFromOtherEpisodes()
+	{
+		GameScene scene = GameScene.Load(1);
+		scene.waves.canHaveOtherEpisodeBosses = true;
+		scene.waves.bosses = new[] { scene.boss };
+		Assert.True(RunUntil(() => scene.waves.Boss != scene.boss && scene.waves.Boss.activeSelf, 60));
+		Assert.Equal("Boss1", scene.waves.Boss.name);
+	}
 }
 
 public class EnemyTests : GameTest
@@ -115,9 +137,27 @@ public class EnemyTests : GameTest
 		Engine.Step();
 		Assert.True(enemy == null);
 		EnemyScript rock = Enemy(new Vector3(240, -60, 0), true);
+		rock.CurrentHealth = 0;
 		Engine.Step();
 		Assert.True(rock != null && rock.collider.enabled);
 		Assert.Equal(1, rock.GetComponent<tk2dSprite>().color.a);
+		Assert.Equal(Constant.getEnemyHealth(1), rock.CurrentHealth);
+	}
+
+	[Fact]
+	public void AKilledEnemyComesBackFromItsPoolWhole()
+	{
+		scene = Level(1);
+		ObjectPool.CreatePool(scene.waves.airEnemyPrefabs[1]);
+		EnemyScript enemy = Enemy(new Vector3(240, 600, 0));
+		Hit(enemy);
+		Hit(enemy);
+		Run(0.4f);
+		Assert.False(enemy.gameObject.activeSelf);
+		Assert.Same(enemy, Enemy(new Vector3(240, 600, 0)));
+		Assert.Equal(Constant.getEnemyHealth(1), enemy.CurrentHealth);
+		Assert.True(enemy.collider.enabled && enemy.renderer.enabled);
+		Assert.False(enemy.deathAnimation.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -323,7 +363,7 @@ public class ParallaxTests : GameTest
 		Engine.Step();
 		Assert.Equal(0.05f, star.SPEED, 4);
 		Run(1);
-		Assert.Equal(-0.05f, star.textureOffset.y, 2);
+		Assert.Equal(0.95f, star.textureOffset.y, 2);
 	}
 
 	[Fact]
@@ -347,7 +387,10 @@ public class ParallaxTests : GameTest
 		ParallaxHandler bg = Background(false, false, true);
 		Run(0.1f);
 		bg.stopParallax();
+		Run(1);
+		Assert.NotEqual(0, bg.SPEED);
 		Assert.True(RunUntil(() => bg.SPEED == 0, 5));
+		Assert.InRange(bg.textureOffset.y, 0, 0.02f);
 		Run(5.1f);
 		Assert.Equal(-1500, bg.transform.position.y, 0);
 		Assert.Equal(new Vector3(10, 20, 0), bg.transform.Find("EnemySpawner").position);
