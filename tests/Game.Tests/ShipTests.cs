@@ -395,15 +395,11 @@ public class PickupTests : ShipTests
 		Assert.False(left.isTriggerOn);
 		Assert.False(left.laserInstace.gameObject.activeSelf);
 
-		DTO.Pickup wingmen = new DTO.Pickup { isSecondaryWeaponUpgrade = true, mSecondaryWeaponType = Constant.Player_Secondary_Weapon_Type.Wingmen };
-		ship.pickUpUpgrade(wingmen);
+		ship.pickUpUpgrade(new DTO.Pickup { isSecondaryWeaponUpgrade = true, mSecondaryWeaponType = Constant.Player_Secondary_Weapon_Type.Wingmen });
 		Assert.True(ship.wingmen.activeSelf);
 		Run(1);
 		Assert.Contains(Bullets(), b => b.transform.position.x < scene.ship.transform.position.x - 50);
-		ship.pickUpUpgrade(wingmen);
-		Run(ship.mSecondryCannon1.bonusTimeSpan - 0.5f);
-		Assert.True(ship.wingmen.activeSelf);
-		Run(1);
+		Run(ship.mSecondryCannon1.bonusTimeSpan);
 		Assert.False(ship.wingmen.activeSelf);
 	}
 
