@@ -37,13 +37,20 @@ public class WaveTests : GameTest
 		Assert.True(RunUntil(() => log.Contains("E2L0"), 15));
 	}
 
+	/// <summary>A played level whose wave table (episode 9) is written here, in episode 1's scene.</summary>
+	static GameScene LevelFromTable(int level, string table)
+	{
+		File.WriteAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "E9L" + level + ".txt"), table);
+		PreferenceManager.setHasTutorialPlayed();
+		Constant.CURRENT_EP = 9;
+		Constant.CURRENT_LVL = level;
+		return GameScene.Load(1);
+	}
+
 	[Fact]
 	public void EmptyCellsAndLoneCarriageReturnsAreSkipped()
 	{
-		File.WriteAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "E9L1.txt"), "1:(2C->V)\t\t\r\n1:(1L->V)");
-		PreferenceManager.setHasTutorialPlayed();
-		Constant.CURRENT_EP = 9;
-		GameScene scene = GameScene.Load(1);
+		GameScene scene = LevelFromTable(1, "1:(2C->V)\t\t\r\n1:(1L->V)");
 		Assert.True(RunUntil(() => Constant.GroundEnemyCount == 3, 20));
 		Assert.DoesNotContain(log, l => l.StartsWith("ERROR"));
 		Assert.Equal(new[] { "TopToDown", "TopToDown", "TopToDownLeft" }, scene.spawner.GetComponentsInChildren<RandomMovement>().Select(m => m.source.name).OrderBy(n => n));
@@ -52,11 +59,7 @@ public class WaveTests : GameTest
 	[Fact]
 	public void GroundAndSeaColumnsSpawnTheirGroupsAndTheNextWaveFollows()
 	{
-		File.WriteAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "E9L2.txt"), "1:(1C->V)\t\t\t\t1:(1L->V)\t\t\t\t1:(1R->V)\n1:(1C->V)");
-		PreferenceManager.setHasTutorialPlayed();
-		Constant.CURRENT_EP = 9;
-		Constant.CURRENT_LVL = 2;
-		GameScene scene = GameScene.Load(1);
+		GameScene scene = LevelFromTable(2, "1:(1C->V)\t\t\t\t1:(1L->V)\t\t\t\t1:(1R->V)\n1:(1C->V)");
 		scene.waves.groundEnemyPrefabs = scene.waves.seaEnemyPrefabs = scene.waves.airEnemyPrefabs;
 		Assert.True(RunUntil(() => Constant.GroundEnemyCount == 4, 30));
 	}
