@@ -453,7 +453,7 @@ public class Cannon : MonoBehaviour {
 				toFollow = GameObject.FindGameObjectWithTag ("BossPart");
 			}
 		} else {
-			toFollow = GameObject.FindGameObjectWithTag ("Player");
+			toFollow = GameObject.FindGameObjectWithTag (Constant.TAG_PLAYER);
 		}
 		
 		if(numberOfBullets == 3) {

@@ -326,7 +326,7 @@ public class CannonForPrefabBullet : MonoBehaviour {
 							player = GameObject.FindGameObjectWithTag("BossPart");
 						}
 			}
-		else player = GameObject.FindGameObjectWithTag("Player");
+		else player = GameObject.FindGameObjectWithTag(Constant.TAG_PLAYER);
 		if(numberOfBullets == 3)
 		{
 			Vector3 pos = gameObject.transform.position;

@@ -16,7 +16,7 @@ public class EnemyRotateFollow : MonoBehaviour {
 	void Start ()
 	{
 		// The player must exist when this starts, or this line throws.
-		target=GameObject.FindGameObjectWithTag("Player").gameObject;
+		target=GameObject.FindGameObjectWithTag(Constant.TAG_PLAYER).gameObject;
 		lastAngle = Mathf.Rad2Deg * Constant.getAngle (target.transform.position, transform.position);
 
 		StartCoroutine("startSetState");

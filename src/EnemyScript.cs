@@ -49,13 +49,13 @@ public class EnemyScript : MonoBehaviour
 		{
 			clrOrig = sprite.color;
 		}
-		CurrentHealth = Constant.getEnemyHealth((Constant.CURRENT_EP - 1) * 10 + Constant.CURRENT_LVL);
+		CurrentHealth = Constant.getEnemyHealth((Constant.CURRENT_EP - 1) * Constant.LEVEL_PER_EPISODE + Constant.CURRENT_LVL);
         // Health is BaseHealth when considerBaseHealth is set. Otherwise it comes from a flat
         // level index, (episode - 1) * 10 + level, so episode 2 level 3 gives 13.
         if (considerBaseHealth)
             CurrentHealth = BaseHealth;
         else
-            CurrentHealth = Constant.getEnemyHealth((Constant.CURRENT_EP - 1) * 10 + Constant.CURRENT_LVL);
+            CurrentHealth = Constant.getEnemyHealth((Constant.CURRENT_EP - 1) * Constant.LEVEL_PER_EPISODE + Constant.CURRENT_LVL);
 
 		// Rounded before the int cast so total_HEalth does not truncate: 12.6 becomes 13, not 12.
 		CurrentHealth = Mathf.Round(CurrentHealth);

@@ -61,7 +61,7 @@ public class Entity : MonoBehaviour
 	public bool isOutOfBound()
 	{
 		Vector3 position = this.gameObject.transform.position;
-		return position.x < 0f || position.x > 480f || position.y > 800f || position.y < 0f;
+		return position.x < 0f || position.x > Constant.SCREEN_WIDTH || position.y > Constant.SCREEN_HEIGHT || position.y < 0f;
 	}
 
 	/// <summary>

@@ -113,7 +113,7 @@ public class LevelCompleteScript : MonoBehaviour {
                 PreferenceManager.addCash((int)(coinsWon * CoinsToCashMod));
             }
 
-            if (Constant.CURRENT_LVL_SURVIVAL == 10 && Constant.CURRENT_EP < 5)
+            if (Constant.CURRENT_LVL_SURVIVAL == Constant.LEVEL_PER_EPISODE && Constant.CURRENT_EP < 5)
             {
                 // Same order as the campaign branch: grant the upgrade before marking the episode
                 // completed, since the upgrade is skipped for completed episodes.
@@ -154,7 +154,7 @@ public class LevelCompleteScript : MonoBehaviour {
 			float coinsWon = 0;
 			 if (PreferenceManager.GetLevelCompleteStatus(Constant.CURRENT_EP, Constant.CURRENT_LVL) == 0)
             {      // not completed 
-                if (Constant.CURRENT_LVL == 10)
+                if (Constant.CURRENT_LVL == Constant.LEVEL_PER_EPISODE)
                 {
                     stroyLinePanel.SetActive(true);
                 }
@@ -176,7 +176,7 @@ public class LevelCompleteScript : MonoBehaviour {
             // This save must stay after the status check above. That check reads the same level's
             // status, so saving first would make it non-zero and skip the reward.
             PreferenceManager.SaveLevelComplete(Constant.CURRENT_EP, Constant.CURRENT_LVL, Stars);
-			if (Constant.CURRENT_LVL == 10 && Constant.CURRENT_EP < 5) {
+			if (Constant.CURRENT_LVL == Constant.LEVEL_PER_EPISODE && Constant.CURRENT_EP < 5) {
 
                 // This call has to come before SaveEpisodeCompleted.
                 // UpgradeAttributesOnEpisodeComplete does nothing once the episode is marked
@@ -207,7 +207,7 @@ public class LevelCompleteScript : MonoBehaviour {
 				// the episode just finished.
 				Constant.CURRENT_EP++;
 			}
-            else if (Constant.CURRENT_LVL == 10 && Constant.CURRENT_EP == 5)
+            else if (Constant.CURRENT_LVL == Constant.LEVEL_PER_EPISODE && Constant.CURRENT_EP == 5)
             {
                 AchievementController.UnlockAchievement("ACHIEVEMENT_ID_EPISODE_FIVE");
             }
@@ -229,7 +229,7 @@ public class LevelCompleteScript : MonoBehaviour {
 
 		// Shows the rate/like buttons on every third screen, counted by the counter Start
 		// increments. Survival never shows them.
-		if(!Constant.isSurvival && PreferenceManager.GetLevelCompleteScreenCounter() % 3 == 0){
+		if(!Constant.isSurvival && PreferenceManager.GetLevelCompleteScreenCounter() % ShowRateUsScreenMod == 0){
 			// The panel replaces both navigation rows. SkipRateUsBtnPressed restores the right
 			// one.
 			if(!PreferenceManager.GetHasRatedUs() || !PreferenceManager.GetHasLikedFB()){

@@ -13,7 +13,7 @@ public class PlayerBullet : Entity {
     private float tolerance = 1f;
     private  GameObject TargetPlane;
     public const float DEFAULT_DAMAGE = 10f;
-    public  float DAMAGE = 10;
+    public  float DAMAGE = DEFAULT_DAMAGE;
     public int coinValue =1;
     private DTO.BulletMetaInfo metaInfo;
     public bool isPlayerBullet = false;
@@ -141,8 +141,8 @@ public class PlayerBullet : Entity {
 			gameObject.transform.Translate (new Vector3 (X_SPEED * Time.deltaTime * SPEED_MULTIPLIER, 0, 0));
 			if (TargetPlane != null) {
 				float lAngle = Constant.getAngle(TargetPlane.transform.position, transform.position);
-				// 57.29578 converts radians to degrees, e.g. 1.5708 rad gives 90 degrees.
-				float lfinalAngle = 57.29578f * lAngle;
+				// Rad2Deg converts radians to degrees, e.g. 1.5708 rad gives 90 degrees.
+				float lfinalAngle = Mathf.Rad2Deg * lAngle;
 				// Turns at most tol * deltaTime degrees a frame toward the target, taking the
 				// shorter way round; tol 180 at 60 fps allows 3 degrees a frame.
 				float angle = (float)Mathf.MoveTowardsAngle(lastAngle, lfinalAngle, (float)(tolerance*Time.deltaTime));
@@ -173,7 +173,7 @@ public class PlayerBullet : Entity {
         else
         {
          lAngle = Constant.getAngle(TargetPlane.transform.position, transform.position);
-         float lfinalAngle = 57.29578f * lAngle;
+         float lfinalAngle = Mathf.Rad2Deg * lAngle;
 
          transform.localRotation = Quaternion.Euler(0, 0, lfinalAngle);
          lastAngle = lfinalAngle;

@@ -11,7 +11,7 @@ public class SplashScript : MonoBehaviour
 
         AdManager.loadBanner();
         AdManager.hideAdmob();
-        AdManager.ShowPHContent("game_launch");
+        AdManager.ShowPHContent(AdManager.PH_GAMELAUNCH);
         AdManager.initTapJoy();
         AdManager.LoadMopubInterstitial();
     }
