@@ -347,7 +347,7 @@ public class Cannon : MonoBehaviour {
 		// spread evenly around the circle: with 3 bullets they fly at +0, +120 and +240.
 		angleOfFire = (angleOfFire+spiralOrWaveRotationSpeed)%360;
 		
-		float divisor = (float)numberOfBullets;
+		float divisor = numberOfBullets;
 		float angleEachBullet = 360/divisor;
 		for(int i = 0; i < divisor; i++) {
 			PlayerBullet bulletTemp = getBullet (this.gameObject.transform.position);
@@ -431,7 +431,7 @@ public class Cannon : MonoBehaviour {
 			PlayerBullet bulletTemp = getBullet (this.gameObject.transform.position);
 			bulletTemp.setAngleAndShoot(bulletSpeed, angleOfFire);
 		} else {
-			float divisor = (float)numberOfBullets;
+			float divisor = numberOfBullets;
 			// The fan spans CircularArcAngle and is centred on 90, ignoring angleOfFire. With 60
 			// degrees and 4 bullets the spacing is 20, giving angles 60, 80, 100 and 120.
 			float angleEachBullet = CircularArcAngle/(divisor-1);

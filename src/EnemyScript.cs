@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using System.Collections;
 
 /// <summary>
@@ -195,7 +194,7 @@ public class EnemyScript : MonoBehaviour
                 this.deathAnimation.gameObject.SetActive(true);
 				this.deathAnimation.SetFrame(0);
 				this.deathAnimation.PlayFrom(0f);
-				this.deathAnimation.AnimationEventTriggered = new Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int>(this.HandleAnimationEvent);
+				this.deathAnimation.AnimationEventTriggered = this.HandleAnimationEvent;
                 Constant.getSoundManager().playSound(Constant.Sounds.ENEMYDIE);
 			}
 			else
@@ -270,7 +269,7 @@ public class EnemyScript : MonoBehaviour
                         deathAnimation.gameObject.SetActive(true);
                         deathAnimation.SetFrame(0);
                         deathAnimation.PlayFrom(0f);
-                        deathAnimation.AnimationEventTriggered = new Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int>(this.HandleAnimationEvent);
+                        deathAnimation.AnimationEventTriggered = this.HandleAnimationEvent;
                         Constant.getSoundManager().playSound(Constant.Sounds.ENEMYDIE);
                     }
                     else
@@ -345,7 +344,7 @@ public class EnemyScript : MonoBehaviour
             deathAnimation.gameObject.SetActive(true);
             deathAnimation.SetFrame(0);
             deathAnimation.PlayFrom(0f);
-            deathAnimation.AnimationEventTriggered = new Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int>(this.HandleAnimationEvent);
+            deathAnimation.AnimationEventTriggered = this.HandleAnimationEvent;
             Constant.getSoundManager().playSound(Constant.Sounds.ENEMYDIE);
 
 			if (objPickManager != null && Constant.enemyDeathStreek > objPickManager.streekCount)
@@ -396,7 +395,7 @@ public class EnemyScript : MonoBehaviour
         this.deathAnimation.gameObject.SetActive(true);
         this.deathAnimation.SetFrame(0);
         this.deathAnimation.PlayFrom(0f);
-        this.deathAnimation.AnimationEventTriggered = new Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int>(this.HandleAnimationEvent);
+        this.deathAnimation.AnimationEventTriggered = this.HandleAnimationEvent;
         Constant.getSoundManager().playSound(Constant.Sounds.ENEMYDIE);
     }
 

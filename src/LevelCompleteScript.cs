@@ -47,11 +47,11 @@ public class LevelCompleteScript : MonoBehaviour {
         for (l = 0; l < recordCount; l++)
         {
             if (l < 10) {
-                GameObject panel = ((GameObject)LeaderboardPanelRecords[l]);
+                GameObject panel = LeaderboardPanelRecords[l];
 
                 panel.SetActive(true);
-                (((GameObject)panel.transform.FindChild("Name").gameObject)).GetComponent<TextMesh>().text = "Test";
-                (((GameObject)panel.transform.FindChild("Score").gameObject)).GetComponent<TextMesh>().text = "1234";
+                panel.transform.FindChild("Name").gameObject.GetComponent<TextMesh>().text = "Test";
+                panel.transform.FindChild("Score").gameObject.GetComponent<TextMesh>().text = "1234";
                 tk2dSprite a = panel.transform.FindChild("Sprite").gameObject.GetComponent<tk2dSprite>();
                 Bounds c =a.GetBounds();
                 float width = c.size.x;
@@ -104,7 +104,7 @@ public class LevelCompleteScript : MonoBehaviour {
             if (PreferenceManager.GetLevelCompleteStatus(Constant.CURRENT_EP, Constant.CURRENT_LVL_SURVIVAL) == 0) { // not completed
                 // Example: score 1000 plus boss score 200 gives 1200 * (0.015 * 15 = 0.225) = 270
                 // coins. Cash is then (int)(270 * 0.17) = 45, with the fraction dropped.
-                coinsWon = (float)(Constant.getScore()+Constant.getBossScore()) * (ScoreToCoinsMod * 15);
+                coinsWon = (Constant.getScore()+Constant.getBossScore()) * (ScoreToCoinsMod * 15);
 
                 // Rounding up before the int cast means a fractional reward such as 100.2 pays
                 // 101, not 100.
@@ -139,7 +139,7 @@ public class LevelCompleteScript : MonoBehaviour {
 		}
 		else if(!isWon){
 			CompleteDialog.SetActive(true);
-			((LevelCompleteStoreScript) CompleteDialog.GetComponent<LevelCompleteStoreScript> ()).showWeaonToBuy(isWon);
+			CompleteDialog.GetComponent<LevelCompleteStoreScript> ().showWeaonToBuy(isWon);
 			transform.FindChild("BGHeader").GetComponent<tk2dSprite>().spriteId = transform.FindChild("BGHeader").GetComponent<tk2dSprite>().GetSpriteIdByName( "Level-Failed");
 			transform.FindChild("ButtonsLevelComplete").gameObject.SetActive(false);
 			transform.FindChild("ButtonsLevelFail").gameObject.SetActive(true);
@@ -150,7 +150,7 @@ public class LevelCompleteScript : MonoBehaviour {
             maxTimer = Time.realtimeSinceStartup + MAX_TIMER_TIME;
 		} else{
 			CompleteDialog.SetActive(true);
-			((LevelCompleteStoreScript) CompleteDialog.GetComponent<LevelCompleteStoreScript> ()).showWeaonToBuy(isWon);
+			CompleteDialog.GetComponent<LevelCompleteStoreScript> ().showWeaonToBuy(isWon);
 			float coinsWon = 0;
 			 if (PreferenceManager.GetLevelCompleteStatus(Constant.CURRENT_EP, Constant.CURRENT_LVL) == 0)
             {      // not completed 
@@ -323,8 +323,8 @@ public class LevelCompleteScript : MonoBehaviour {
 	public void onRetryPressed(){
         AdManager.ShowAdmonInterstitial();
         transform.FindChild("BGWait").gameObject.SetActive(true);
-        ((PlayerControlScript)transform.parent.gameObject.GetComponent<PlayerControlScript>()).disableCollider();
-        ((PlayerControlScript)transform.parent.gameObject.GetComponent<PlayerControlScript>()).Relife();
+        transform.parent.gameObject.GetComponent<PlayerControlScript>().disableCollider();
+        transform.parent.gameObject.GetComponent<PlayerControlScript>().Relife();
         // A retry restarts survival at level 1 and clears the kill count and boss health.
         Constant.CURRENT_LVL_SURVIVAL = 1;
         Constant.EnemyDeathCount = 0;
@@ -357,7 +357,7 @@ public class LevelCompleteScript : MonoBehaviour {
 		}
         transform.FindChild("BGWait").gameObject.SetActive(true);
      
-        ((PlayerControlScript)transform.parent.gameObject.GetComponent<PlayerControlScript>()).Relife();
+        transform.parent.gameObject.GetComponent<PlayerControlScript>().Relife();
         Constant.resumeGame();
         // These flags tell the main scene to open on the upgrades view with levels shown.
         Constant.ShowLevelsOnMain = true;
@@ -369,7 +369,7 @@ public class LevelCompleteScript : MonoBehaviour {
         AdManager.ShowAdmonInterstitial();
 
 		transform.FindChild("BGWait").gameObject.SetActive(true);
-        ((PlayerControlScript)transform.parent.gameObject.GetComponent<PlayerControlScript>()).Relife();
+        transform.parent.gameObject.GetComponent<PlayerControlScript>().Relife();
         Constant.resumeGame();
 		Invoke("loadLevel", 2.0f);
 	}
@@ -378,7 +378,7 @@ public class LevelCompleteScript : MonoBehaviour {
         // Tells the Arsenal scene to open its weapon menu.
         Constant.showWeaponMenuInArsenal = true;
         transform.FindChild("BGWait").gameObject.SetActive(true);
-        ((PlayerControlScript)transform.parent.gameObject.GetComponent<PlayerControlScript>()).Relife();
+        transform.parent.gameObject.GetComponent<PlayerControlScript>().Relife();
         Constant.resumeGame();
         Invoke("loadLevelArsenal", 2.0f);
     }
@@ -398,7 +398,7 @@ public class LevelCompleteScript : MonoBehaviour {
 	}
 
     public void relifeUnit() {
-        ((PlayerControlScript)transform.parent.gameObject.GetComponent<PlayerControlScript>()).Relife();
+        transform.parent.gameObject.GetComponent<PlayerControlScript>().Relife();
     }
 
     public void FaceBookLikeBtnPressed()
@@ -445,12 +445,12 @@ public class LevelCompleteScript : MonoBehaviour {
         // if clicked on continue in the box then bring back alive 
         ContinueDialog.SetActive(false);
         timerPaused = false;
-        ((PlayerControlScript)transform.parent.gameObject.GetComponent<PlayerControlScript>()).Relife();
+        transform.parent.gameObject.GetComponent<PlayerControlScript>().Relife();
         Constant.resumeGame();
         LevelCompleteScript scr = this;
         scr.Recycle();
         print("Continue purchased");
-        ((PlayerControlScript)transform.parent.GetComponent<PlayerControlScript>()).isLevelCompleteFailShown = false;
+        transform.parent.GetComponent<PlayerControlScript>().isLevelCompleteFailShown = false;
      }
 
     public void OnCloseButtonPressed()

@@ -145,7 +145,7 @@ public class PlayerBullet : Entity {
 				float lfinalAngle = Mathf.Rad2Deg * lAngle;
 				// Turns at most tol * deltaTime degrees a frame toward the target, taking the
 				// shorter way round; tol 180 at 60 fps allows 3 degrees a frame.
-				float angle = (float)Mathf.MoveTowardsAngle(lastAngle, lfinalAngle, (float)(tolerance*Time.deltaTime));
+				float angle = Mathf.MoveTowardsAngle(lastAngle, lfinalAngle, tolerance*Time.deltaTime);
 			
 
 				transform.localRotation = Quaternion.Euler(0,0,angle);
