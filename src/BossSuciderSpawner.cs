@@ -36,11 +36,10 @@ public class BossSuciderSpawner : MonoBehaviour {
 
 		while (true) {
 
-			int max = difficultyLevel;
 			// Each cycle is 5 waves of count enemies, 0.2 seconds apart with 1 second between
 			// waves, repeated forever.
 			for ( int j = 0; j < 5; j++ ) {
-				for( int i = 0; i < max; i++ ) {
+				for( int i = 0; i < difficultyLevel; i++ ) {
 					GameObject p = ObjectPool.Spawn<EnemyScript>(objectToSpawn, spawnPostion.position).gameObject;
 					p.transform.localScale = new Vector3( 0.75f, 0.75f, 1 );
 					

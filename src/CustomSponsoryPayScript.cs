@@ -31,7 +31,6 @@ public class CustomSponsoryPayScript : MonoBehaviour
 		AndroidJavaClass jSettingsSecure = new AndroidJavaClass ("android.provider.Settings$Secure");
 		// Reads the Settings.Secure "android_id" value through the current activity's content
 		// resolver, and this string becomes the user id.
-		string android_id_val = jSettingsSecure.CallStatic<string> ("getString", jContentResolver, "android_id");
-		return android_id_val;
+		return jSettingsSecure.CallStatic<string> ("getString", jContentResolver, "android_id");
 	}
 }

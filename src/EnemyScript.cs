@@ -48,7 +48,6 @@ public class EnemyScript : MonoBehaviour
 		{
 			clrOrig = sprite.color;
 		}
-		CurrentHealth = Constant.getEnemyHealth((Constant.CURRENT_EP - 1) * Constant.LEVEL_PER_EPISODE + Constant.CURRENT_LVL);
         // Health is BaseHealth when considerBaseHealth is set. Otherwise it comes from a flat
         // level index, (episode - 1) * 10 + level, so episode 2 level 3 gives 13.
         if (considerBaseHealth)
@@ -121,7 +120,7 @@ public class EnemyScript : MonoBehaviour
 			// drops a pick-up and resets the streak to 0.
 			if (objPickManager != null && Constant.enemyDeathStreek > objPickManager.streekCount)
 			{
-                objPickManager.showPickUp(false, new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z));
+                objPickManager.showPickUp(false, base.transform.position);
 				Constant.enemyDeathStreek = 0;
 			}
             this.Recycle<EnemyScript>();
@@ -218,7 +217,7 @@ public class EnemyScript : MonoBehaviour
                 // Lasers are not recycled and keep hitting while they overlap.
                 if (!bullet.isLaser)
 				{
-					colObject.gameObject.GetComponent<PlayerBullet>().Recycle<PlayerBullet>();
+					bullet.Recycle<PlayerBullet>();
 				}
 
 				// Counted only on the hit that takes health from above zero to zero or below, so
@@ -349,7 +348,7 @@ public class EnemyScript : MonoBehaviour
 
 			if (objPickManager != null && Constant.enemyDeathStreek > objPickManager.streekCount)
 			{
-                objPickManager.showPickUp(false, new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z));
+                objPickManager.showPickUp(false, base.transform.position);
 				Constant.enemyDeathStreek = 0;
 			}
         }

@@ -53,9 +53,6 @@ public class LevelCompleteScript : MonoBehaviour {
                 panel.transform.FindChild("Name").gameObject.GetComponent<TextMesh>().text = "Test";
                 panel.transform.FindChild("Score").gameObject.GetComponent<TextMesh>().text = "1234";
                 tk2dSprite a = panel.transform.FindChild("Sprite").gameObject.GetComponent<tk2dSprite>();
-                Bounds c =a.GetBounds();
-                float width = c.size.x;
-                float height = c.size.y;
                 GameObject x = (GameObject)Instantiate(a.gameObject);
                 x.transform.parent = a.transform.parent;
                 x.transform.position = a.transform.position;
@@ -447,8 +444,7 @@ public class LevelCompleteScript : MonoBehaviour {
         timerPaused = false;
         transform.parent.gameObject.GetComponent<PlayerControlScript>().Relife();
         Constant.resumeGame();
-        LevelCompleteScript scr = this;
-        scr.Recycle();
+        this.Recycle();
         print("Continue purchased");
         transform.parent.GetComponent<PlayerControlScript>().isLevelCompleteFailShown = false;
      }

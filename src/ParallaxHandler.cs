@@ -115,15 +115,15 @@ public class ParallaxHandler : MonoBehaviour {
             // bullets, spawners and sources stay where they were while the background slides away.
             GameObject temp = transform.FindChild("BulletContainer").gameObject;
 
-            positionBulletContainer = new Vector3( temp.transform.position.x, temp.transform.position.y, temp.transform.position.z);
+            positionBulletContainer = temp.transform.position;
 
             temp = transform.FindChild("EnemySpawner").gameObject;
             
-            positionEnemySpawner = new Vector3(temp.transform.position.x, temp.transform.position.y, temp.transform.position.z);
+            positionEnemySpawner = temp.transform.position;
 
             temp = transform.FindChild("SourceContainer").gameObject;
 
-            positionSourceContainer = new Vector3(temp.transform.position.x, temp.transform.position.y, temp.transform.position.z);
+            positionSourceContainer = temp.transform.position;
            
             // The 5 second wait below matches the 5 second tween, so the children are restored
             // only once the move has finished.

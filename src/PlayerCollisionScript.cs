@@ -116,7 +116,7 @@ public class PlayerCollisionScript : MonoBehaviour {
                 // Enemy-side bullets flagged as coins are collected and do no damage.
                 if (lOEnemyScript.isCoin && !lOEnemyScript.isLaser  )
                 {
-                    colObject.gameObject.GetComponent<PlayerBullet>().Recycle();
+                    lOEnemyScript.Recycle();
                     capturedCoins += lOEnemyScript.coinValue;
                     return;
                 }
@@ -125,7 +125,7 @@ public class PlayerCollisionScript : MonoBehaviour {
 				Constant.enemyDeathStreek = 0;
                 //should not recycle the laser beam as it should stays for long time till the player move time.
                 if(!lOEnemyScript.isLaser){
-                    colObject.gameObject.GetComponent<PlayerBullet>().Recycle();
+                    lOEnemyScript.Recycle();
                 }
                 if (CurrentSheild <= 0 && Constant.SHEILD_INVETORY_COUNT > 0)
                 {
@@ -177,7 +177,7 @@ public class PlayerCollisionScript : MonoBehaviour {
         else if (colObject.gameObject.tag.Contains("Asteroid"))
         {
             // Asteroids hurt as much as a suicide unit.
-            damagePlayer(Constant.SUICIDER_HIT_DAMAGE * 1f);
+            damagePlayer(Constant.SUICIDER_HIT_DAMAGE);
             colObject.SendMessage("DestroyAsteroid", SendMessageOptions.DontRequireReceiver);
         }
     }

@@ -175,7 +175,7 @@ public class PlayerEntity : Entity {
 	}
 
 	public void MovePlayer(Vector3 pos) {
-		gameObject.transform.position = new Vector3 (pos.x, pos.y, pos.z);
+		gameObject.transform.position = pos;
 		Vector3 loSpawnPosition = gameObject.transform.localPosition;
         // Z is forced to -10 in local space so the ship draws in front of its bullets at -5.
         gameObject.transform.localPosition = new Vector3 (loSpawnPosition.x, loSpawnPosition.y, -10);
