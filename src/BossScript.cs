@@ -38,8 +38,8 @@ public class BossScript : BaseBossScript {
 	[SerializeField]
 	private Cannon FrontMidRight;
 
-	private int i;
-	private int jj;
+	private int waypointCount;
+	private int triggersSinceFireAll;
 	private int fireAllCount;
 	private bool hasFiredAll;
 
@@ -129,13 +129,14 @@ public class BossScript : BaseBossScript {
 	}
 
 	/// <summary>
-	/// Called per waypoint trigger. i wraps through states 0 to 5; state 5 changes nothing.
+	/// Called per waypoint trigger. waypointCount wraps through states 0 to 5; state 5 changes
+	/// nothing.
 	/// </summary>
 	public void OnTriggerBoss()
 	{
-		switchStates (i % TOTAL_WAYPOINTS);
+		switchStates (waypointCount % TOTAL_WAYPOINTS);
 
-		i++;
+		waypointCount++;
 
 		if (hasFiredAll) {
 			fireAllCount++;
@@ -144,18 +145,18 @@ public class BossScript : BaseBossScript {
 				fireAll(false);
 			}
 		} else {
-			// Example: the first burst fires after 8 triggers (jj 0 to 7), then
+			// Example: the first burst fires after 8 triggers (triggersSinceFireAll 0 to 7), then
 			// CURRENTFIREALLCOUNT goes 6, 5, and from 4 resets to 7.
-			if(jj >= CURRENTFIREALLCOUNT)
+			if(triggersSinceFireAll >= CURRENTFIREALLCOUNT)
 			{
 				CURRENTFIREALLCOUNT--;
 				CURRENTFIREALLCOUNT = (CURRENTFIREALLCOUNT <= STOP_FIRE_ALL_COUNT) ? FIREALLCOUNT_INIT : CURRENTFIREALLCOUNT;
 				fireAll (true);
-				jj = 0;
+				triggersSinceFireAll = 0;
 			}
 			else
 			{
-				jj++;
+				triggersSinceFireAll++;
 			}
 		}
 	}
@@ -185,13 +186,13 @@ public class BossScript : BaseBossScript {
 		setGunTrigger(FrontMidRight, flag);
 	}
 
-	void switchStates(int i) {
+	void switchStates(int state) {
 		// While fire-all is running, the normal rotation is paused.
 		if (hasFiredAll) {
 			return;
 		}
 
-		switch (i)
+		switch (state)
 		{
 			case 0:
 				Barrel.triggerOff();

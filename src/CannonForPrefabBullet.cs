@@ -244,11 +244,11 @@ public class CannonForPrefabBullet : MonoBehaviour {
 	{
 		// The whole ring advances by spiralOrWaveRotationSpeed each shot, wrapped into 0..360.
 		angleOfFire = (angleOfFire+spiralOrWaveRotationSpeed)%360;
-		float num = numberOfBullets;
-		// num is a float, so the division keeps fractions. Example: 7 bullets are about 51.43
+		float bulletCount = numberOfBullets;
+		// bulletCount is a float, so the division keeps fractions. Example: 7 bullets are about 51.43
 		// degrees apart.
-		float offset = 360/num;
-		for(int i=0;i<num;i++)
+		float offset = 360/bulletCount;
+		for(int i=0;i<bulletCount;i++)
 		{
 			PlayerBullet mBullet = getBullet(gameObject.transform.position);
 			mBullet.setAngleAndShoot(bulletSpeed,(i*offset)+angleOfFire);
@@ -301,9 +301,9 @@ public class CannonForPrefabBullet : MonoBehaviour {
 	 */
 	private void circularFire()
 	{
-		float num = numberOfBullets;
-		float offset = 360/num;
-		for(int i=0;i<num;i++)
+		float bulletCount = numberOfBullets;
+		float offset = 360/bulletCount;
+		for(int i=0;i<bulletCount;i++)
 		{
 			PlayerBullet mBullet = getBullet(gameObject.transform.position);
 			mBullet.setAngleAndShoot(bulletSpeed,(i*offset));

@@ -35,7 +35,7 @@ public class EnemyScript : MonoBehaviour
 
     public bool isTank;
     public float tankHealth;
-    private int total_HEalth;
+    private int totalHealth;
 
 	public bool incSpeed;
 
@@ -55,9 +55,9 @@ public class EnemyScript : MonoBehaviour
         else
             CurrentHealth = Constant.getEnemyHealth((Constant.CURRENT_EP - 1) * Constant.LEVEL_PER_EPISODE + Constant.CURRENT_LVL);
 
-		// Rounded before the int cast so total_HEalth does not truncate: 12.6 becomes 13, not 12.
+		// Rounded before the int cast so totalHealth does not truncate: 12.6 becomes 13, not 12.
 		CurrentHealth = Mathf.Round(CurrentHealth);
-		total_HEalth = (int)CurrentHealth;
+		totalHealth = (int)CurrentHealth;
         DefaultPosition = this.transform.localPosition;
 
         // Restores the visible, hittable state that the death sequence turns off. This runs on
@@ -149,7 +149,7 @@ public class EnemyScript : MonoBehaviour
 				deathAnimation.gameObject.SetActive(false);
 				this.gameObject.SetActive(true);
 				this.gameObject.collider.enabled = true;
-				this.CurrentHealth = total_HEalth;
+				this.CurrentHealth = totalHealth;
 				this.gameObject.GetComponent<tk2dSprite>().color = new UnityEngine.Color(this.gameObject.GetComponent<tk2dSprite>().color.r, this.gameObject.GetComponent<tk2dSprite>().color.g, this.gameObject.GetComponent<tk2dSprite>().color.b, 1f);
 			}
 		}

@@ -49,9 +49,9 @@ public class Entity : MonoBehaviour
 	public void setMovementTemp(float pX, float pY)
 	{
 		Vector3 localPosition = this.gameObject.transform.localPosition;
-		float pA = localPosition.x + pX;
-		float pA2 = localPosition.y + pY;
-		this.gameObject.transform.localPosition = new Vector3(pA, pA2, localPosition.z);
+		float newX = localPosition.x + pX;
+		float newY = localPosition.y + pY;
+		this.gameObject.transform.localPosition = new Vector3(newX, newY, localPosition.z);
 	}
 
 	/// <summary>
@@ -136,13 +136,13 @@ public class Entity : MonoBehaviour
 	{
 		get
 		{
-			tk2dSprite component = this.gameObject.GetComponent<tk2dSprite>();
-			return component.GetCurrentSpriteDef().name;
+			tk2dSprite sprite = this.gameObject.GetComponent<tk2dSprite>();
+			return sprite.GetCurrentSpriteDef().name;
 		}
 		set
 		{
-			tk2dSprite component = this.gameObject.GetComponent<tk2dSprite>();
-			component.SetSprite(value);
+			tk2dSprite sprite = this.gameObject.GetComponent<tk2dSprite>();
+			sprite.SetSprite(value);
 		}
 	}
 }

@@ -307,11 +307,11 @@ public class LevelCompleteScript : MonoBehaviour {
 	{
     }
 	
-	private void HandleBestScoreLoaded(int obj)
+	private void HandleBestScoreLoaded(int loadedScore)
 	{
 		// A loaded best score replaces the local one only when it is higher.
-		if(obj > BestScore){
-			BestScore = obj;
+		if(loadedScore > BestScore){
+			BestScore = loadedScore;
 			PreferenceManager.SaveBestScore(BestScore);
                	WinTextPanel.transform.FindChild("2-BestScoreValue").GetComponent<TextMesh>().text = BestScore.ToString();
 		}

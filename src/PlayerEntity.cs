@@ -124,7 +124,7 @@ public class PlayerEntity : Entity {
     IEnumerator bombFlash()
     {
         Light light = GameObject.Find("Root").transform.FindChild("Directional light").GetComponent<Light>();
-        float origitensity = light.intensity;
+        float originalIntensity = light.intensity;
         // Intensity rises by bombGlowIntensitySpeed per second until it reaches the maximum and
         // then falls back to the original value. With 1.4 per second, a rise from 0 to 0.7 takes
         // about half a second.
@@ -135,14 +135,14 @@ public class PlayerEntity : Entity {
         }
 
         yield return null;
-        while (light.intensity > origitensity)
+        while (light.intensity > originalIntensity)
         {
             light.intensity -= bombGlowIntensitySpeed * Time.deltaTime;
              yield return null;
         }
 
         // The last step may overshoot below the starting value, so it is restored exactly.
-        light.intensity = origitensity;
+        light.intensity = originalIntensity;
         this.isFlashing = false;
     }
 

@@ -16,10 +16,10 @@ public class PlayerLevelEndingAnimation : MonoBehaviour {
         boss = b;
         collider.enabled = false;
         GameObject.Find("Root").GetComponent<PlayerControlScript>().enabled = false;
-        PlayerEntity loObject = GetComponent<PlayerEntity>();
-        loObject.mCannon.triggerOff();
-        loObject.mSecondryCannon1.triggerOff();
-        loObject.mSecondryCannon2.triggerOff();
+        PlayerEntity loPlayer = GetComponent<PlayerEntity>();
+        loPlayer.mCannon.triggerOff();
+        loPlayer.mSecondryCannon1.triggerOff();
+        loPlayer.mSecondryCannon2.triggerOff();
         StartCoroutine(animate());
         // Coins are saved at once so they are kept even if the animation never finishes.
         GetComponent<PlayerCollisionScript>().saveCapturedCoins();
