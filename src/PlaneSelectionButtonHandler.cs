@@ -73,7 +73,7 @@ public class PlaneSelectionButtonHandler : MonoBehaviour {
             nextButton.SetActive(true);
             handler.ClosePurchasePanel();
             PreferenceManager.setSelectedPlane(planeId);            
-            restAttribute();
+            resetAttributes();
         }
         else
         {
@@ -150,7 +150,7 @@ public class PlaneSelectionButtonHandler : MonoBehaviour {
             return getNextUnlockedPlane((Constant.PlayerPlane)((int)plane + 1));
         }
     }
-    private void restAttribute()
+    private void resetAttributes()
     {
         for (int i = 0; i < AttributeUI.transform.childCount; i++)
         {

@@ -186,10 +186,10 @@ public class PlayerBullet : Entity {
         EndPoint = endPos;
         // Dividing by 50 slows progress: bSpeed 50 takes one second to travel the whole curve.
         BezierSpeed = bSpeed/50;
-        StartCoroutine( testBiezer());
+        StartCoroutine( bezierShot());
     }
 
-    IEnumerator testBiezer(){
+    IEnumerator bezierShot(){
         while (true) {
             if(isOutOfBound()){
                 this.Recycle();

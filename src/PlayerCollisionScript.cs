@@ -62,8 +62,8 @@ public class PlayerCollisionScript : MonoBehaviour {
 
     public void OnTriggerStay(Collider colObject)
     {
-        PlayerBullet lOEnemyScript = colObject.gameObject.GetComponent<PlayerBullet>();
-        if (lOEnemyScript != null &&!lOEnemyScript.isPlayerBullet && lOEnemyScript.isLaser )
+        PlayerBullet loBullet = colObject.gameObject.GetComponent<PlayerBullet>();
+        if (loBullet != null &&!loBullet.isPlayerBullet && loBullet.isLaser )
         {
             // The shield button is pressed automatically if a stored shield exists and the current
             // one is used up.
@@ -79,13 +79,13 @@ public class PlayerCollisionScript : MonoBehaviour {
                     Constant.getSoundManager().playSound(Constant.Sounds.PLAYERSHIELDHIT);
                     // Lasers hurt every physics step while overlapping, so damage is scaled to DAMAGE
                     // * 2 per second instead of a per-hit amount.
-                    CurrentSheild -= lOEnemyScript.DAMAGE * Time.deltaTime * 2;
+                    CurrentSheild -= loBullet.DAMAGE * Time.deltaTime * 2;
                 }
                 else
                 {
                     Constant.getSoundManager().playSound(Constant.Sounds.PLAYERHIT);
                     sheildSprite.gameObject.SetActive(false);
-                    CurrentHealth -= lOEnemyScript.DAMAGE * Time.deltaTime * 2;
+                    CurrentHealth -= loBullet.DAMAGE * Time.deltaTime * 2;
                 }
             }
             Handheld.Vibrate();
@@ -108,24 +108,24 @@ public class PlayerCollisionScript : MonoBehaviour {
             return;
         }
 
-        PlayerBullet lOEnemyScript = colObject.gameObject.GetComponent<PlayerBullet>();
+        PlayerBullet loBullet = colObject.gameObject.GetComponent<PlayerBullet>();
 
-        if (lOEnemyScript != null ) {
+        if (loBullet != null ) {
            
-            if (!lOEnemyScript.isPlayerBullet ) {
+            if (!loBullet.isPlayerBullet ) {
                 // Enemy-side bullets flagged as coins are collected and do no damage.
-                if (lOEnemyScript.isCoin && !lOEnemyScript.isLaser  )
+                if (loBullet.isCoin && !loBullet.isLaser  )
                 {
-                    lOEnemyScript.Recycle();
-                    capturedCoins += lOEnemyScript.coinValue;
+                    loBullet.Recycle();
+                    capturedCoins += loBullet.coinValue;
                     return;
                 }
 				
 				// Any hit resets the enemy kill streak.
 				Constant.enemyDeathStreek = 0;
                 //should not recycle the laser beam as it should stays for long time till the player move time.
-                if(!lOEnemyScript.isLaser){
-                    lOEnemyScript.Recycle();
+                if(!loBullet.isLaser){
+                    loBullet.Recycle();
                 }
                 if (CurrentSheild <= 0 && Constant.SHEILD_INVETORY_COUNT > 0)
                 {
@@ -139,13 +139,13 @@ public class PlayerCollisionScript : MonoBehaviour {
                     if (CurrentSheild > 0)
                     {
                         Constant.getSoundManager().playSound(Constant.Sounds.PLAYERSHIELDHIT);
-                        CurrentSheild -= lOEnemyScript.DAMAGE;
+                        CurrentSheild -= loBullet.DAMAGE;
                     }
                     else
                     {
                         Constant.getSoundManager().playSound(Constant.Sounds.PLAYERHIT);
                         sheildSprite.gameObject.SetActive(false);
-                        CurrentHealth -= lOEnemyScript.DAMAGE;
+                        CurrentHealth -= loBullet.DAMAGE;
                     }
                 }
                 
@@ -187,19 +187,19 @@ public class PlayerCollisionScript : MonoBehaviour {
         PreferenceManager.addCoins(capturedCoins);
     } 
 
-    public void damagePlayer(float bossDamage)
+    public void damagePlayer(float damage)
     {
         if (CurrentSheild > 0)
         {
             Constant.getSoundManager().playSound(Constant.Sounds.PLAYERSHIELDHIT);
             // Shield absorbs the whole hit even if the damage exceeds what is left; the rest is
             // not passed on to health.
-            CurrentSheild -= bossDamage;
+            CurrentSheild -= damage;
         } else
         {
             Constant.getSoundManager().playSound(Constant.Sounds.PLAYERHIT);
             sheildSprite.gameObject.SetActive(false);
-            CurrentHealth -= bossDamage;
+            CurrentHealth -= damage;
         }
         if (CurrentHealth <= 0)
         {
@@ -267,10 +267,10 @@ public class PlayerCollisionScript : MonoBehaviour {
     /// </summary>
     public void upgradeHealth(float percent){
 
-        float recudHeathT = PreferenceManager.getUpgradedHealth();
-        this.CurrentHealth += recudHeathT * percent;
-        if (this.CurrentHealth > recudHeathT)
-            this.CurrentHealth = recudHeathT;
+        float upgradedHealth = PreferenceManager.getUpgradedHealth();
+        this.CurrentHealth += upgradedHealth * percent;
+        if (this.CurrentHealth > upgradedHealth)
+            this.CurrentHealth = upgradedHealth;
     }
 
     public void enableSheild(){
