@@ -265,7 +265,7 @@ public class CannonForPrefabBullet : MonoBehaviour {
 		float diff = 15 ; 
 		// With one bullet the first loop runs zero times, so the single bullet sits at the centre.
 		if(numberOfBullets == 1)
-			diff=00;
+			diff=0;
 		else
 			diff = 15; 
 		Vector3 pos = gameObject.transform.position;
